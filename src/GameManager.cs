@@ -10,6 +10,23 @@ public class GameManager : MonoBehaviour {
 		Tournament,
 		Multiplayer    
     }
+
+	/// <summary>
+	/// The end result as OnEndGame passes it: 0 draw, 1 the player wins, 2 the computer wins.
+	/// </summary>
+	public enum winners{
+		Draw,
+		Win,
+		Lose
+	}
+
+	/// <summary>
+	/// The scorer as OnGoal passes it.
+	/// </summary>
+	public enum OnGoalWho{
+		PlayerA = 1,
+		PlayerB = 2
+	}
 	public static GameManager instance;
 	[HideInInspector]
 	public ClockInGame clock;

@@ -62,9 +62,7 @@ public class BaseController : MonoBehaviour {
 		Vector3 origin = new Vector3(mov.character.position.x,2,mov.character.position.z);
 		Vector3 dest = new Vector3(ballPoint.position.x,2,ballPoint.position.z);
 
-		// The second argument of Ray is a direction, but a world position is passed here, so the
-		// cast follows the position vector and not the line to ballPoint.
-		Ray ray = new Ray(origin,dest);
+		Ray ray = new Ray(origin,dest-origin);
 		wallCollision = Physics.Raycast(ray, out hit, 3, layermaskWall);
 		Debug.DrawRay(origin, dest-origin, Color.red);
 		Debug.DrawRay(hit.point, hit.normal-hit.point, Color.green);

@@ -68,6 +68,76 @@ public sealed class GameRun : IDisposable
 
 	public string Log { get { return log.ToString(); } }
 
+	/// <summary>
+	/// Runs the game frame by frame until the condition holds, for at most that long; tells
+	/// whether it came.
+	/// </summary>
+	public bool Until(Func<bool> done, float seconds)
+	{
+		float end = Time.time + seconds;
+		while (!done() && Time.time < end) Do("wait 0.02");
+		return done();
+	}
+
+	public void WaitFor(Func<bool> done, float seconds)
+	{
+		Assert.True(Until(done, seconds), "the awaited state did not come");
+	}
+
+	/// <summary>
+	/// Opens a quick game from the menu, refusing the random-character offer.
+	/// </summary>
+	public void StartQuickGame()
+	{
+		Do("click PanelManager/main/PlayQuickGame", "click PanelManager/randomCharacter/cancelButton", "wait 1");
+		Assert.Equal("GamePlay", Scene);
+	}
+
+	/// <summary>
+	/// Plays as a user watching the field would, for at most that long or until the player has
+	/// that many goals: runs to the ball, tackles a rival who holds it (key M), carries it up a wing
+	/// and shoots past the keeper with a charged shot (holding M).
+	/// </summary>
+	public void Play(float seconds, int goals = int.MaxValue)
+	{
+		float end = Time.time + seconds;
+		while (Time.time < end && GameManager.p1Goals < goals && !GameManager.endGame)
+		{
+			Vector3 me = BaseController.p1Instance.transform.position;
+			Vector3 ball = BallController.instance.transform.position;
+			BallController.states state = BallController.instance.currentState;
+			if (state == BallController.states.player1)
+			{
+				float side = me.z >= 0 ? 4 : -4;
+				if (me.x < 5.5f)
+				{
+					Steer(new Vector3(6.5f, 0, side) - me);
+					Do("wait 0.1");
+				}
+				else
+				{
+					Steer(new Vector3(12.75f, 0, -side / 2) - me);
+					Do("wait 0.1", "key M down", "wait 0.3", "key M up", "wait 0.5");
+				}
+			}
+			else
+			{
+				Steer(ball - me);
+				Do("wait 0.1");
+				if (state == BallController.states.player2 && BaseController.p1Instance.playerDistance < 3)
+					Do("key M down", "wait 0.05", "key M up", "wait 0.05");
+			}
+		}
+		Do("axis 0 0");
+	}
+
+	void Steer(Vector3 d)
+	{
+		d.y = 0;
+		d = d.normalized;
+		Do(string.Format(System.Globalization.CultureInfo.InvariantCulture, "axis {0} {1}", d.x, d.z));
+	}
+
 	public string Scene { get { return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name; } }
 
 	public GameObject Find(string path) { return Program.Find(path); }

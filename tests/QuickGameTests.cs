@@ -1,0 +1,147 @@
+using UnityEngine;
+using Xunit;
+
+public class QuickGameTests
+{
+	[Fact]
+	public void QuickGameFromTheMenuToTheCoins()
+	{
+		using (GameRun run = new GameRun())
+		{
+			run.StartQuickGame();
+			Assert.Equal(GameManager.modes.QuickGame, GameManager.currentMode);
+			Assert.Equal(SetDifficult.difficulties.easy, SetDifficult.difficulty);
+			Assert.True(run.Active("StadioSetter/stadio" + StadioSetter.currentStadio));
+
+			run.Play(60, 1);
+			Assert.Equal(1, GameManager.p1Goals);
+			Assert.True(run.Active("FxGoal/fxB"));
+			Assert.Contains("Sound: goal", run.Log);
+			Assert.Equal("1 - " + GameManager.p2Goals, run.Text("ScoreSetter"));
+			run.Do("wait 3.1");
+			Assert.Equal(BallController.states.player2, BallController.instance.currentState);
+			Assert.Equal(Vector3.zero, BaseController.p1Instance.transform.localPosition);
+
+			run.Play(100);
+			run.Do("wait 2");
+			Assert.True(GameManager.p1Goals > GameManager.p2Goals);
+			Assert.True(run.Active("EndPanel/panelWin"));
+			Assert.Equal("+" + 10 * GameManager.p1Goals, run.Text("EndPanel/panelWin/coinsReward/coinsRewards"));
+			Assert.Equal(750 + 10 * GameManager.p1Goals, GuiManager.coins);
+			run.AssertNoExceptions();
+		}
+	}
+
+	static void Steer(GameRun run, Vector3 d)
+	{
+		d.y = 0;
+		d = d.normalized;
+		run.Do(string.Format(System.Globalization.CultureInfo.InvariantCulture, "axis {0} {1}", d.x, d.z));
+	}
+
+	/// <summary>
+	/// Goes for the ball and, when the rival holds it within reach, taps M to tackle, until a
+	/// tackle lands.
+	/// </summary>
+	static void Tackle(GameRun run)
+	{
+		run.WaitFor(() =>
+		{
+			bool holding = BallController.instance.currentState == BallController.states.player1;
+			Steer(run, holding ? Vector3.zero : BallController.instance.transform.position - BaseController.p1Instance.transform.position);
+			if (BallController.instance.currentState == BallController.states.player2 && !BaseController.p2Instance.isStunned && BaseController.p1Instance.playerDistance < 3.5f)
+				run.Do("key M down", "wait 0.02", "key M up", "wait 0.3");
+			return BaseController.p2Instance.isStunned;
+		}, 60);
+	}
+
+	[Fact]
+	public void ATackleStunsTheHolderAndDropsTheBall()
+	{
+		using (GameRun run = new GameRun())
+		{
+			run.StartQuickGame();
+			Tackle(run);
+			Assert.True(BaseController.p2Instance.isStunned);
+			Assert.NotEqual(BallController.states.player2, BallController.instance.currentState);
+			run.Do("axis 0 0", "wait 1.2");
+			Assert.False(BaseController.p2Instance.isStunned);
+			run.AssertNoExceptions();
+		}
+	}
+
+	/// <summary>
+	/// The player tackles the rival, takes the dropped ball and, running across the field, holds M
+	/// that long: the ball leaves at the shot's power.
+	/// </summary>
+	[Theory]
+	[InlineData(0.02f, 15f)]
+	[InlineData(0.3f, 22.5f)]
+	[InlineData(1f, 40f)]
+	public void AChargedShotGrowsWithTheHoldBetweenItsFloorAndCeiling(float hold, float power)
+	{
+		using (GameRun run = new GameRun())
+		{
+			run.StartQuickGame();
+			do Tackle(run);
+			while (!run.Until(() =>
+			{
+				Steer(run, BallController.instance.transform.position - BaseController.p1Instance.transform.position);
+				return BallController.instance.currentState == BallController.states.player1;
+			}, 1));
+			run.Do(BaseController.p1Instance.transform.position.z >= 0 ? "axis 0 -1" : "axis 0 1", "key M down", "wait " + hold.ToString(System.Globalization.CultureInfo.InvariantCulture), "key M up", "wait 0.02");
+			Assert.Equal(BallController.states.neutral, BallController.instance.currentState);
+			Assert.Equal(power, BallController.instance.GetComponent<Rigidbody>().velocity.magnitude, 2);
+			run.AssertNoExceptions();
+		}
+	}
+
+	[Fact]
+	public void OnlyOneGoalCountsPerKickOff()
+	{
+		using (GameRun run = new GameRun())
+		{
+			run.StartQuickGame();
+			run.Play(60, 1);
+			Transform ball = BallController.instance.transform;
+			Vector3 inGoal = GameObject.Find("GoalB").transform.position;
+			ball.position = Vector3.zero;
+			run.Do("wait 0.1");
+			ball.position = inGoal;
+			run.Do("wait 0.1");
+			Assert.Equal(1, GameManager.p1Goals);
+
+			run.Do("wait 3");
+			ball.position = inGoal;
+			run.Do("wait 0.1");
+			Assert.Equal(2, GameManager.p1Goals);
+			run.AssertNoExceptions();
+		}
+	}
+
+	/// <summary>
+	/// The computer scores while the player stands still; near the end the player's goals are set
+	/// as a goal sets them, to win, draw or lose by one.
+	/// </summary>
+	[Theory]
+	[InlineData(1, "panelWin")]
+	[InlineData(0, "panelDraw")]
+	[InlineData(-1, "panelLose")]
+	public void TheEndShowsTheResultAndPaysOnlyAWin(int lead, string panel)
+	{
+		using (GameRun run = new GameRun())
+		{
+			run.StartQuickGame();
+			run.Do("wait 85");
+			if (GameManager.p2Goals == 0) GameManager.p2Goals = 1;
+			if (GameManager.p2Goals + lead > 0) GameManager.p1Goals = GameManager.p2Goals + lead;
+			run.Do("wait 8");
+			Assert.True(run.Active("EndPanel/" + panel));
+			Assert.Equal(lead > 0 ? 750 + 10 * GameManager.p1Goals : 750, GuiManager.coins);
+			Assert.Equal(lead > 0 ? 1 : 0, GameManager.winGames);
+			Assert.Equal(lead == 0 ? 1 : 0, GameManager.drawGames);
+			Assert.Equal(lead < 0 ? 1 : 0, GameManager.loseGames);
+			run.AssertNoExceptions();
+		}
+	}
+}

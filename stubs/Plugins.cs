@@ -267,14 +267,13 @@ namespace EasyMobile
 	}
 
 	/// <summary>
-	/// Local notifications: scheduling returns a new id that stays pending until cancelled.
+	/// Local notifications: scheduling returns a new id that stays pending until cancelled, also
+	/// across restarts of the game, as the device keeps them.
 	/// </summary>
 	public static class Notifications
 	{
 		static readonly Dictionary<string, NotificationContent> pending = new Dictionary<string, NotificationContent>();
 		static int lastId;
-
-		internal static void Reset() { pending.Clear(); }
 
 		public static string ScheduleLocalNotification(DateTime fireDate, NotificationContent content)
 		{

@@ -56,7 +56,6 @@ namespace UnityEngine
 			UnityEngine.Advertisements.Advertisement.Reset();
 			EasyMobile.InAppPurchasing.Reset();
 			EasyMobile.GameServices.Reset();
-			EasyMobile.Notifications.Reset();
 		}
 
 		public static void SetKey(KeyCode key, bool pressed) { Input.SetKey(key, pressed); }

@@ -81,6 +81,7 @@ public class PanelManager : MonoBehaviour {
 	}
 
 	void Start () {
+		removeAdsButton.SetActive(!SerializationManager.ReadFileBool("topsecret"));
 		
 		Init();
 	}

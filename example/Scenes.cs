@@ -286,7 +286,7 @@ public static class Scenes
 		ShowLocalizatedPrice noAdsPrice = Txt("priceText", pm.removeAds).gameObject.AddComponent<ShowLocalizatedPrice>();
 		noAdsPrice.code = PurchaseIds.codes.no_ads;
 		noAdsPrice.prefix = "Remove ads for ";
-		Close(pm.removeAds);
+		Btn("closeButton", pm.removeAds, () => pm.removeAds.SetActive(false), pm.HideButtonBack);
 
 		// rank, with the multiplayer search over it
 		RankManager rank = pm.rank.AddComponent<RankManager>();

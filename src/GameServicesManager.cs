@@ -16,7 +16,7 @@ public class GameServicesManager : MonoBehaviour {
 	public List<string> leaderboardsIds = new List<string> ();
 
 	/// <summary>
-	/// Static, so every caller shares the last login result; only the login events change it.
+	/// Static, so every caller shares the last login result; the login events and Logout change it.
 	/// </summary>
 	public static bool isConnected = false;
 
@@ -119,6 +119,7 @@ public class GameServicesManager : MonoBehaviour {
 		// connected; calls made while offline are dropped, not queued.
 		if (GameServices.IsInitialized () && isConnected)
 			GameServices.SignOut ();
+		isConnected = false;
 		// Stored even when sign-out is skipped, so the next start does not log in automatically.
 		PlayerPrefs.SetInt ("GSLogin", 0);
 	}

@@ -154,7 +154,7 @@ public class AdsKrakenReader : MonoBehaviour {
 		string data = PlayerPrefs.GetString(listKey + i, "null");
 		List<string> loadedList = new List<string>();
 
-		while(data != "end" && data != "null"){			
+		while(data != "end" && PlayerPrefs.HasKey(listKey + i)){			
 			loadedList.Add(data);
 
 			i++;

@@ -81,7 +81,7 @@ public class PanelManager : MonoBehaviour {
 	}
 
 	void Start () {
-		removeAdsButton.SetActive(!SerializationManager.ReadFileBool("topsecret"));
+		HideButtonBack();
 		
 		Init();
 	}

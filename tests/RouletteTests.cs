@@ -1,5 +1,4 @@
 using System;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -90,16 +89,7 @@ public class RouletteTests
 			Assert.Contains("Notifications: cancelled " + PlayerPrefs.GetString("LocalNotification_n_roulette"), run.Log);
 			Assert.False(run.Active("rouletteButton/timeLabelInButton"));
 			Assert.Equal("1", run.Text("PanelManager/tickets"));
-			AssertNoExceptionsButTheSheetReaders(run);
+			run.AssertNoExceptions();
 		}
-	}
-
-	/// <summary>
-	/// A restart reloads the cross-promotion sheet from what was kept, which throws in
-	/// AdsKrakenReader (issue 13); any other exception since the last boot fails.
-	/// </summary>
-	static void AssertNoExceptionsButTheSheetReaders(GameRun run)
-	{
-		Assert.True(Engine.exceptions == Regex.Matches(run.Log, @"\n\s+at AdsKrakenReader\.SetKrakenList\(").Count, "exceptions were logged:\n" + run.Log);
 	}
 }

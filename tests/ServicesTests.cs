@@ -7,14 +7,12 @@ using Xunit;
 public class ServicesTests
 {
 	/// <summary>
-	/// Starts again on the same data, statics as at a first load. The cross-promotion sheet is read
-	/// anew: its cache load is not these jobs' (a cached "null" url cuts a column short and throws).
+	/// Starts again on the same data, statics as at a first load.
 	/// </summary>
 	static GameRun Restart(GameRun old)
 	{
 		GameRun run = new GameRun(1, false);
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", old.dataDir);
-		PlayerPrefs.SetInt("sheetVersion_adsKraken", 0);
 		run.Boot();
 		return run;
 	}

@@ -81,6 +81,10 @@ public class SheetTests
 				new[] { "40", "other", "https://other" });
 			BootAndRead(run);
 			Assert.Equal("https://other", Urls());
+
+			// same version: rebuilt from what was kept, where "null" is a kept value too
+			BootAndRead(run);
+			Assert.Equal("https://other", Urls());
 			run.AssertNoExceptions();
 		}
 	}

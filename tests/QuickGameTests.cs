@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -124,10 +125,10 @@ public class QuickGameTests
 	/// as a goal sets them, to win, draw or lose by one.
 	/// </summary>
 	[Theory]
-	[InlineData(1, "panelWin")]
-	[InlineData(0, "panelDraw")]
-	[InlineData(-1, "panelLose")]
-	public void TheEndShowsTheResultAndPaysOnlyAWin(int lead, string panel)
+	[InlineData(1, "panelWin", "Rank")]
+	[InlineData(0, "panelDraw", "RankDraw")]
+	[InlineData(-1, "panelLose", "RankLost")]
+	public void TheEndShowsTheResultPaysOnlyAWinAndSubmitsItsBoard(int lead, string panel, string board)
 	{
 		using (GameRun run = new GameRun())
 		{
@@ -141,6 +142,8 @@ public class QuickGameTests
 			Assert.Equal(lead > 0 ? 1 : 0, GameManager.winGames);
 			Assert.Equal(lead == 0 ? 1 : 0, GameManager.drawGames);
 			Assert.Equal(lead < 0 ? 1 : 0, GameManager.loseGames);
+			Assert.Equal(new[] { "GameServices: score 1 on " + board }, run.Log.Split('\n').Where(l => l.StartsWith("GameServices: score")));
+			Assert.Contains("GameAnalytics: progression Complete QuickGame:End Game:" + panel.Substring(5), run.Log);
 			run.AssertNoExceptions();
 		}
 	}

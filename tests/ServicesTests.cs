@@ -64,22 +64,13 @@ public class ServicesTests
 		}
 	}
 
+	/// <summary>
+	/// A signed-in match submits its result's board (QuickGameTests checks each board); signed out,
+	/// none.
+	/// </summary>
 	[Fact]
-	public void MatchResultSubmitsItsBoardOnlyWhileSignedIn()
+	public void MatchResultSubmitsNoScoreWhileSignedOut()
 	{
-		// With no input these seeds end in a loss, a draw and a win.
-		foreach (int seed in new[] { 1, 4, 6 })
-			using (GameRun run = new GameRun(seed))
-			{
-				run.Do("click PlayQuickGame", "click randomCharacter/cancelButton", "wait 100");
-				string result = run.Active("EndPanel/panelWin") ? "Win" : run.Active("EndPanel/panelDraw") ? "Draw" : "Lose";
-				Assert.True(run.Active("EndPanel/panel" + result));
-				string board = result == "Win" ? "Rank" : result == "Draw" ? "RankDraw" : "RankLost";
-				Assert.Equal(new[] { GS + "score 1 on " + board }, run.Log.Split('\n').Where(l => l.StartsWith(GS + "score")));
-				Once(run, GA + "QuickGame:End Game:" + result);
-				run.AssertNoExceptions();
-			}
-
 		using (GameRun run = new GameRun())
 		{
 			run.Do("wait 7", "click settingsButton", "click logInOutButton", "click settings/closeButton", "click PlayQuickGame", "click randomCharacter/cancelButton", "wait 100");

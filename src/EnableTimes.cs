@@ -2,8 +2,8 @@ using UnityEngine;
 using System;
 
 /// <summary>
-/// Fires OnTimeEnd once every waitTimes+N enables, where N grows after each firing when counted
-/// across all instances.
+/// Fires OnTimeEnd once every waitTimes+N enables, where N grows after each firing when exponential
+/// is set, counted across all instances.
 /// </summary>
 public class EnableTimes : MonoBehaviour
 {
@@ -30,8 +30,8 @@ public class EnableTimes : MonoBehaviour
         {
             OnTimeEnd.Invoke();
             count = 0;
-            // Grows even when exponential is false; that field is never read.
-            exponentialValue++;
+            if (exponential)
+                exponentialValue++;
         }
         else
         {

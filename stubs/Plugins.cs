@@ -22,8 +22,8 @@ namespace UnityEngine.Advertisements
 	}
 
 	/// <summary>
-	/// An ad service: Initialize marks it initialized, it is ready from then on, and Show plays at
-	/// once and reports Finished.
+	/// An ad service: Initialize marks it initialized, it is ready from then on while the device is
+	/// online (no ad loads offline), and Show plays at once and reports Finished.
 	/// </summary>
 	public static class Advertisement
 	{
@@ -36,8 +36,8 @@ namespace UnityEngine.Advertisements
 			Debug.Log("Ads: initialized " + gameId);
 		}
 
-		public static bool IsReady() { return isInitialized; }
-		public static bool IsReady(string placementId) { return isInitialized; }
+		public static bool IsReady() { return IsReady("video"); }
+		public static bool IsReady(string placementId) { return isInitialized && Application.internetReachability != NetworkReachability.NotReachable; }
 
 		public static void Show() { Show("video", null); }
 

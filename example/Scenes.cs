@@ -118,7 +118,6 @@ public static class Scenes
 		PanelManager pm = pmGo.AddComponent<PanelManager>();
 		pm.removeAdsButton = Btn("removeAdsButton", pmGo, pm.ShowRemoveAdsPanel).gameObject;
 		pm.backButton = Btn("backButton", pmGo, pm.ShowMainPanel, pm.HideButtonBack).gameObject;
-		pm.backButton.SetActive(false);
 		Text coins = Txt("coins", pmGo);
 		coins.gameObject.AddComponent<CoinsSetter>().extraCoins = Txt("extraCoins", coins.gameObject, "", false);
 		Btn("moreCoinsButton", pmGo, pm.ShowMoreCoinsPanel);

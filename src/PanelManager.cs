@@ -81,7 +81,7 @@ public class PanelManager : MonoBehaviour {
 	}
 
 	void Start () {
-		HideButtonBack();
+		removeAdsButton.SetActive(!SerializationManager.ReadFileBool("topsecret"));
 		
 		Init();
 	}

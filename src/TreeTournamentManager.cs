@@ -312,8 +312,7 @@ public class TreeTournamentManager : MonoBehaviour
     /// </summary>
     private void UnlockNextTourunament()
     {
-        // Uses the browsed index rather than currentTournamentPlaying.
-        int currentTournament = TournamentManager.currentTournament;
+        int currentTournament = TournamentManager.currentTournamentPlaying;
         switch (currentTournament)
         {
             case 0:

@@ -1,0 +1,159 @@
+using System;
+using System.Linq;
+using Xunit;
+
+public class TournamentTests
+{
+	/// <summary>
+	/// With this seed, standing still loses each match (the computer scores), and every way back to
+	/// the menu after a win finds no player's name on the page of the Rank board that the menu's
+	/// FakeMultiplayerManager reads (a page holding only the player's own score throws there; issue 7
+	/// leaves that path as it is). Some seeds also let the computer walk the ball through a wall, as
+	/// the path stand-in does not stop a character at walls.
+	/// </summary>
+	const int seed = 2;
+
+	static GameRun Restart(GameRun old)
+	{
+		GameRun run = new GameRun(seed, false);
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", old.dataDir);
+		run.Boot();
+		return run;
+	}
+
+	/// <summary>
+	/// The bracket's labels, combat by combat, as the tree shows them.
+	/// </summary>
+	static string[] Bracket(GameRun run)
+	{
+		string[] combats = { "phase1Combat0", "phase1Combat1", "phase1Combat2", "phase1Combat3", "phase2Combat0", "phase2Combat1", "phase3Combat" };
+		return combats.Select(c => run.Text("tournamentTree/" + c + "/labelA") + "-" + run.Text("tournamentTree/" + c + "/labelB")).ToArray();
+	}
+
+	/// <summary>
+	/// Plays the bracket's waiting match: Play, refuse the random character, win it (or stand still
+	/// till the clock runs out: the computer scores), then the end panel's button back to the menu.
+	/// </summary>
+	static void Match(GameRun run, bool win)
+	{
+		run.Do("click tournamentTree/buttonPlay", "click randomCharacter/cancelButton", "wait 1");
+		Assert.Equal("GamePlay", run.Scene);
+		Assert.Equal(GameManager.modes.Tournament, GameManager.currentMode);
+		Assert.Equal(GuiManager.tournaments[TournamentManager.currentTournamentPlaying].difficulty, SetDifficult.difficulty);
+		if (win)
+			run.Play(100);
+		else
+			run.Do("wait 100");
+		run.Do("wait 2", "click " + (win ? "panelWin/DuplicateRewardSetter/buttonsPanel/continueButton" : "panelLose/menuButton"), "wait 1");
+		Assert.Equal("MainMenu", run.Scene);
+	}
+
+	[Fact]
+	public void EnterWinTheThreeMatchesAndTakeTheReward()
+	{
+		using (GameRun run = new GameRun(seed))
+		{
+			run.Do("click tournamentButton");
+			Assert.False(run.Active("tournament/lockedLabel"));
+			run.Do("click tournament/buttonRight");
+			Assert.True(run.Active("tournament/lockedLabel"));
+			Assert.Equal("1000", run.Text("tournament/rewardLabel"));
+			run.Do("click tournament/buttonLeft", "click tournament/buttonBuyEntry");
+			Assert.Equal(650, GuiManager.coins);
+			string[] seats = string.Join("-", Bracket(run).Take(4)).Split('-');
+			Assert.Equal(new[] { "P1", "P2", "P3", "P4", "P5", "P6", "P7", "P8" }, seats.OrderBy(s => s));
+			for (int phase = 1; phase <= 3; phase++)
+			{
+				Assert.Equal(phase, TreeTournamentManager.currentPhase);
+				Match(run, true);
+			}
+			// the semi-final the player was not in was settled, and its winner met the player
+			var semis = TreeTournamentManager.phase2;
+			var final = TreeTournamentManager.phase3;
+			Assert.Equal(new[] { semis[0].winner, semis[1].winner }, new[] { final.playerA, final.playerB });
+			Assert.True(run.Active("TournamentResult/panel/winMsg"));
+			Assert.Contains("GameServices: achievement Amateur", run.Log);
+			int coins = GuiManager.coins;
+			run.Do("click TournamentResult/panel/button");
+			Assert.Equal("500", run.Text("RewardManager/rewardPanel/amountLabel"));
+			run.Do("click rewardPanel/duplicateButton", "click rewardPanel/claimButton");
+			Assert.Equal(coins + 1000, GuiManager.coins);
+			Assert.True(GuiManager.tournaments[1].unlock);
+			Assert.False(GuiManager.tournaments[2].unlock);
+			run.AssertNoExceptions();
+		}
+	}
+
+	[Fact]
+	public void ALostMatchOffersTheRetryAndARefusedRetryLosesTheTournament()
+	{
+		using (GameRun run = new GameRun(seed))
+		{
+			run.Do("click tournamentButton", "click tournament/buttonVideoReward");
+			Assert.Equal(750, GuiManager.coins);
+			Assert.Equal(1, TreeTournamentManager.currentPhase);
+			Match(run, false);
+			Assert.True(run.Active("PanelManager/retryTournament"));
+			run.Do("click retryTournament/buttonVideo", "click randomCharacter/cancelButton", "wait 1");
+			Assert.Equal("GamePlay", run.Scene);
+			Assert.Equal(0, TreeTournamentManager.currentCombat.winner);
+			run.Do("wait 100", "wait 2", "click panelLose/menuButton", "wait 1");
+			Assert.True(run.Active("PanelManager/retryTournament"));
+			run.Do("click retryTournament/buttonCancel", "wait 2");
+			Assert.Equal(4, TreeTournamentManager.currentPhase);
+			Assert.True(run.Active("TournamentResult/panel/loseMsg"));
+			Assert.True(run.Active("PanelManager/tournament"));
+			Assert.NotEqual(0, TreeTournamentManager.phase3.winner);
+			Assert.NotEqual(1, TreeTournamentManager.phase3.winner);
+			int coins = GuiManager.coins;
+			run.Do("click TournamentResult/panel/button");
+			Assert.False(run.Active("RewardManager/rewardPanel"));
+			Assert.Equal(coins, GuiManager.coins);
+			Assert.False(GuiManager.tournaments[1].unlock);
+			run.AssertNoExceptions();
+		}
+	}
+
+	[Fact]
+	public void EntryWithoutEnoughCoinsOpensTheShop()
+	{
+		using (GameRun run = new GameRun())
+		{
+			GuiManager.coins = 99;
+			run.Do("click tournamentButton", "click tournament/buttonBuyEntry");
+			Assert.True(run.Active("PanelManager/shop"));
+			Assert.True(run.Active("PanelManager/tournament"));
+			Assert.Equal(99, GuiManager.coins);
+			Assert.Equal(-1, TournamentManager.currentTournamentPlaying);
+			run.AssertNoExceptions();
+		}
+	}
+
+	[Fact]
+	public void ABracketInProgressSurvivesARestart()
+	{
+		using (GameRun run = new GameRun(seed))
+		{
+			// as a won Amateur leaves it
+			GuiManager.tournaments[1].unlock = true;
+			run.Do("click tournamentButton", "click tournament/buttonRight", "click tournament/buttonBuyEntry");
+			Assert.Equal(450, GuiManager.coins);
+			Match(run, true);
+			Assert.Equal(2, TreeTournamentManager.currentPhase);
+			string[] bracket = Bracket(run);
+			using (GameRun again = Restart(run))
+			{
+				again.Do("click tournamentButton");
+				Assert.Equal(bracket, Bracket(again));
+				Match(again, true);
+				Match(again, true);
+				Assert.True(again.Active("TournamentResult/panel/winMsg"));
+				Assert.Contains("GameServices: achievement Challenge", again.Log);
+				again.Do("click TournamentResult/panel/button");
+				Assert.Equal("1000", again.Text("RewardManager/rewardPanel/amountLabel"));
+				Assert.True(GuiManager.tournaments[2].unlock);
+				again.AssertNoExceptions();
+			}
+		}
+	}
+}

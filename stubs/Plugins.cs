@@ -180,6 +180,7 @@ namespace EasyMobile
 		}
 
 		static readonly Dictionary<string, List<Score>> boards = new Dictionary<string, List<Score>>();
+		static readonly Dictionary<string, IUserProfile> users = new Dictionary<string, IUserProfile>();
 		static readonly List<string> achievements = new List<string>();
 		static bool initialized;
 
@@ -191,6 +192,7 @@ namespace EasyMobile
 		internal static void Reset()
 		{
 			boards.Clear();
+			users.Clear();
 			achievements.Clear();
 			initialized = false;
 			LocalUser = null;
@@ -201,7 +203,7 @@ namespace EasyMobile
 		public static void ManagedInit()
 		{
 			initialized = true;
-			LocalUser = new User { userName = "Player", id = "local-player" };
+			LocalUser = users["local-player"] = new User { userName = "Player", id = "local-player" };
 			Debug.Log("GameServices: signed in " + LocalUser.userName);
 			if (UserLoginSucceeded != null) UserLoginSucceeded();
 		}
@@ -234,11 +236,24 @@ namespace EasyMobile
 		/// </summary>
 		public static void ReportScore(long score, string leaderboardName)
 		{
-			if (LocalUser == null) return;
+			if (LocalUser != null) Report(LocalUser.id, score, leaderboardName);
+		}
+
+		/// <summary>
+		/// Stand-in only, for tests: another player's score on a board.
+		/// </summary>
+		public static void ReportTestScore(string userName, long score, string leaderboardName)
+		{
+			users["player-" + userName] = new User { userName = userName, id = "player-" + userName };
+			Report("player-" + userName, score, leaderboardName);
+		}
+
+		static void Report(string userId, long score, string leaderboardName)
+		{
 			List<Score> board;
 			if (!boards.TryGetValue(leaderboardName, out board)) boards[leaderboardName] = board = new List<Score>();
-			board.RemoveAll(s => s.userID == LocalUser.id);
-			board.Add(new Score { userID = LocalUser.id, value = score });
+			board.RemoveAll(s => s.userID == userId);
+			board.Add(new Score { userID = userId, value = score });
 			Debug.Log("GameServices: score " + score + " on " + leaderboardName);
 		}
 
@@ -256,7 +271,7 @@ namespace EasyMobile
 
 		public static void LoadUsers(string[] userIds, Action<IUserProfile[]> callback)
 		{
-			callback(userIds.Where(id => LocalUser != null && id == LocalUser.id).Select(id => LocalUser).ToArray());
+			callback(userIds.Where(users.ContainsKey).Select(id => users[id]).ToArray());
 		}
 	}
 

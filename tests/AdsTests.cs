@@ -38,13 +38,6 @@ public class AdsTests
 		}
 	}
 
-	static void Steer(GameRun run, Vector3 d)
-	{
-		d.y = 0;
-		d = d.normalized;
-		run.Do(string.Format(System.Globalization.CultureInfo.InvariantCulture, "axis {0} {1}", d.x, d.z));
-	}
-
 	/// <summary>
 	/// Takes a power boost from the offer at kick-off: its reward panel names it, and closing it
 	/// goes back to the match.
@@ -60,21 +53,6 @@ public class AdsTests
 	}
 
 	/// <summary>
-	/// Goes for the ball and taps M when the rival holds it within reach, until a tackle lands.
-	/// </summary>
-	static void Tackle(GameRun run)
-	{
-		run.WaitFor(() =>
-		{
-			bool holding = BallController.instance.currentState == BallController.states.player1;
-			Steer(run, holding ? Vector3.zero : BallController.instance.transform.position - BaseController.p1Instance.transform.position);
-			if (BallController.instance.currentState == BallController.states.player2 && !BaseController.p2Instance.isStunned && BaseController.p1Instance.playerDistance < 3.5f)
-				run.Do("key M down", "wait 0.02", "key M up", "wait 0.3");
-			return BaseController.p2Instance.isStunned;
-		}, 60);
-	}
-
-	/// <summary>
 	/// As BaseController reads it, Attack cuts the tackled rival's 0.75 s on the ground to 0.5 s
 	/// (1.15 s to 0.9 s until it moves again); the tackle lands about 0.12 s before it is seen.
 	/// </summary>
@@ -84,7 +62,7 @@ public class AdsTests
 		using (GameRun run = new GameRun())
 		{
 			TakeBoost(run, "Attack");
-			Tackle(run);
+			run.Tackle();
 			run.Do("axis 0 0", "wait 0.85");
 			Assert.False(BaseController.p2Instance.isStunned);
 			run.AssertNoExceptions();
@@ -97,12 +75,7 @@ public class AdsTests
 		using (GameRun run = new GameRun())
 		{
 			TakeBoost(run, "Shot");
-			do Tackle(run);
-			while (!run.Until(() =>
-			{
-				Steer(run, BallController.instance.transform.position - BaseController.p1Instance.transform.position);
-				return BallController.instance.currentState == BallController.states.player1;
-			}, 1));
+			run.TakeTheBall();
 			run.Do(BaseController.p1Instance.transform.position.z >= 0 ? "axis 0 -1" : "axis 0 1", "key M down", "wait 0.02", "key M up", "wait 0.02");
 			Assert.Equal(BallController.states.neutral, BallController.instance.currentState);
 			Assert.Equal(GameManager.maxPower, BallController.instance.GetComponent<Rigidbody>().velocity.magnitude, 1);

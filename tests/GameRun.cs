@@ -41,6 +41,17 @@ public sealed class GameRun : IDisposable
 	}
 
 	/// <summary>
+	/// A restart of the game on an earlier run's data: the statics as at a first load, then the boot.
+	/// </summary>
+	public static GameRun Restart(GameRun old, int seed = 1)
+	{
+		GameRun run = new GameRun(seed, false);
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", old.dataDir);
+		run.Boot();
+		return run;
+	}
+
+	/// <summary>
 	/// Puts every static field of the game back to its value at the first load, so no run sees
 	/// another's events, caches or flags.
 	/// </summary>
@@ -131,7 +142,39 @@ public sealed class GameRun : IDisposable
 		Do("axis 0 0");
 	}
 
-	void Steer(Vector3 d)
+	/// <summary>
+	/// Goes for the ball and, when the rival holds it within reach, taps M to tackle, until a
+	/// tackle lands.
+	/// </summary>
+	public void Tackle()
+	{
+		WaitFor(() =>
+		{
+			bool holding = BallController.instance.currentState == BallController.states.player1;
+			Steer(holding ? Vector3.zero : BallController.instance.transform.position - BaseController.p1Instance.transform.position);
+			if (BallController.instance.currentState == BallController.states.player2 && !BaseController.p2Instance.isStunned && BaseController.p1Instance.playerDistance < 3.5f)
+				Do("key M down", "wait 0.02", "key M up", "wait 0.3");
+			return BaseController.p2Instance.isStunned;
+		}, 60);
+	}
+
+	/// <summary>
+	/// Tackles the rival and picks up the dropped ball, until the player holds it.
+	/// </summary>
+	public void TakeTheBall()
+	{
+		do Tackle();
+		while (!Until(() =>
+		{
+			Steer(BallController.instance.transform.position - BaseController.p1Instance.transform.position);
+			return BallController.instance.currentState == BallController.states.player1;
+		}, 1));
+	}
+
+	/// <summary>
+	/// Sets the axes towards a direction on the field.
+	/// </summary>
+	public void Steer(Vector3 d)
 	{
 		d.y = 0;
 		d = d.normalized;

@@ -33,36 +33,13 @@ public class QuickGameTests
 		}
 	}
 
-	static void Steer(GameRun run, Vector3 d)
-	{
-		d.y = 0;
-		d = d.normalized;
-		run.Do(string.Format(System.Globalization.CultureInfo.InvariantCulture, "axis {0} {1}", d.x, d.z));
-	}
-
-	/// <summary>
-	/// Goes for the ball and, when the rival holds it within reach, taps M to tackle, until a
-	/// tackle lands.
-	/// </summary>
-	static void Tackle(GameRun run)
-	{
-		run.WaitFor(() =>
-		{
-			bool holding = BallController.instance.currentState == BallController.states.player1;
-			Steer(run, holding ? Vector3.zero : BallController.instance.transform.position - BaseController.p1Instance.transform.position);
-			if (BallController.instance.currentState == BallController.states.player2 && !BaseController.p2Instance.isStunned && BaseController.p1Instance.playerDistance < 3.5f)
-				run.Do("key M down", "wait 0.02", "key M up", "wait 0.3");
-			return BaseController.p2Instance.isStunned;
-		}, 60);
-	}
-
 	[Fact]
 	public void ATackleStunsTheHolderAndDropsTheBall()
 	{
 		using (GameRun run = new GameRun())
 		{
 			run.StartQuickGame();
-			Tackle(run);
+			run.Tackle();
 			Assert.True(BaseController.p2Instance.isStunned);
 			Assert.NotEqual(BallController.states.player2, BallController.instance.currentState);
 			run.Do("axis 0 0", "wait 1.2");
@@ -84,12 +61,7 @@ public class QuickGameTests
 		using (GameRun run = new GameRun())
 		{
 			run.StartQuickGame();
-			do Tackle(run);
-			while (!run.Until(() =>
-			{
-				Steer(run, BallController.instance.transform.position - BaseController.p1Instance.transform.position);
-				return BallController.instance.currentState == BallController.states.player1;
-			}, 1));
+			run.TakeTheBall();
 			run.Do(BaseController.p1Instance.transform.position.z >= 0 ? "axis 0 -1" : "axis 0 1", "key M down", "wait " + hold.ToString(System.Globalization.CultureInfo.InvariantCulture), "key M up", "wait 0.02");
 			Assert.Equal(BallController.states.neutral, BallController.instance.currentState);
 			Assert.Equal(power, BallController.instance.GetComponent<Rigidbody>().velocity.magnitude, 2);

@@ -6,17 +6,6 @@ using Xunit;
 
 public class ServicesTests
 {
-	/// <summary>
-	/// Starts again on the same data, statics as at a first load.
-	/// </summary>
-	static GameRun Restart(GameRun old)
-	{
-		GameRun run = new GameRun(1, false);
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", old.dataDir);
-		run.Boot();
-		return run;
-	}
-
 	const string GA = "GameAnalytics: progression Complete ", GS = "GameServices: ";
 
 	static int Lines(GameRun run, string line) { return run.Log.Split('\n').Count(l => l == line); }
@@ -54,7 +43,7 @@ public class ServicesTests
 			run.Do("click logInOutButton");
 			run.AssertNoExceptions();
 
-			using (GameRun again = Restart(run))
+			using (GameRun again = GameRun.Restart(run))
 			{
 				again.Do("wait 5");
 				Assert.Equal("MainMenu", again.Scene);
@@ -129,7 +118,7 @@ public class ServicesTests
 			Once(run, "OpenURL: https://play.google.com/store/apps/details?id=com.example.football", GA + "RateMe:Rate 4");
 			run.AssertNoExceptions();
 
-			using (GameRun again = Restart(run))
+			using (GameRun again = GameRun.Restart(run))
 			{
 				again.Do(ThirdMain);
 				Assert.False(again.Active("RateMeManager/rateMePanel"));
@@ -148,7 +137,7 @@ public class ServicesTests
 			Once(run, GA + "RateMe:Later");
 			run.AssertNoExceptions();
 
-			using (GameRun again = Restart(run))
+			using (GameRun again = GameRun.Restart(run))
 			{
 				again.Do(ThirdMain.Concat(new[] { "click star2", "click rateButton" }).ToArray());
 				Once(again, GA + "RateMe:Rate 2");
@@ -169,7 +158,7 @@ public class ServicesTests
 			Assert.False(run.Active("StoryManager/multiplayerStory"));
 			run.AssertNoExceptions();
 
-			using (GameRun again = Restart(run))
+			using (GameRun again = GameRun.Restart(run))
 			{
 				again.Do("wait 7", "click PanelManager/main/multiplayerButton", "wait 1");
 				Assert.True(again.Active("PanelManager/rank"));

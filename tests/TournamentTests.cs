@@ -5,19 +5,19 @@ using Xunit;
 public class TournamentTests
 {
 	/// <summary>
-	/// With this seed, standing still loses each match (the computer scores), and every way back to
-	/// the menu after a win finds no player's name on the page of the Rank board that the menu's
-	/// FakeMultiplayerManager reads (a page holding only the player's own score throws there; issue 7
-	/// leaves that path as it is). Some seeds also let the computer walk the ball through a wall, as
-	/// the path stand-in does not stop a character at walls.
+	/// With this seed, standing still loses each match (the computer scores).
 	/// </summary>
 	const int seed = 2;
 
-	static GameRun Restart(GameRun old)
+	/// <summary>
+	/// Boots with another player on the Rank board, below any win: the menu's FakeMultiplayerManager
+	/// then never finds a page that holds only the player's own score (which throws there; issue 7
+	/// leaves that path as it is).
+	/// </summary>
+	static GameRun Start(GameRun old = null)
 	{
-		GameRun run = new GameRun(seed, false);
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", old.dataDir);
-		run.Boot();
+		GameRun run = old == null ? new GameRun(seed) : GameRun.Restart(old, seed);
+		EasyMobile.GameServices.ReportTestScore("Rival", 0, "Rank");
 		return run;
 	}
 
@@ -51,7 +51,7 @@ public class TournamentTests
 	[Fact]
 	public void EnterWinTheThreeMatchesAndTakeTheReward()
 	{
-		using (GameRun run = new GameRun(seed))
+		using (GameRun run = Start())
 		{
 			run.Do("click tournamentButton");
 			Assert.False(run.Active("tournament/lockedLabel"));
@@ -87,7 +87,7 @@ public class TournamentTests
 	[Fact]
 	public void ALostMatchOffersTheRetryAndARefusedRetryLosesTheTournament()
 	{
-		using (GameRun run = new GameRun(seed))
+		using (GameRun run = Start())
 		{
 			run.Do("click tournamentButton", "click tournament/buttonVideoReward");
 			Assert.Equal(750, GuiManager.coins);
@@ -132,7 +132,7 @@ public class TournamentTests
 	[Fact]
 	public void ABracketInProgressSurvivesARestart()
 	{
-		using (GameRun run = new GameRun(seed))
+		using (GameRun run = Start())
 		{
 			// as a won Amateur leaves it
 			GuiManager.tournaments[1].unlock = true;
@@ -141,7 +141,7 @@ public class TournamentTests
 			Match(run, true);
 			Assert.Equal(2, TreeTournamentManager.currentPhase);
 			string[] bracket = Bracket(run);
-			using (GameRun again = Restart(run))
+			using (GameRun again = Start(run))
 			{
 				again.Do("click tournamentButton");
 				Assert.Equal(bracket, Bracket(again));

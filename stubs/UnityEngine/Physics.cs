@@ -1,7 +1,8 @@
 // Stand-in for Unity's physics, plain: a Rigidbody moves by its velocity with gravity and drag; a
 // non-trigger sphere is pushed out of non-trigger boxes and bounces; overlaps that involve a
 // trigger call OnTriggerEnter once, then OnTriggerStay, on both objects; Raycast hits boxes on the
-// mask's layers. Boxes are axis-aligned; a CharacterController counts as a sphere at its center.
+// mask's layers; a character controller is kept out of boxes. Boxes are axis-aligned; a
+// CharacterController counts as a sphere at its center.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -125,38 +126,17 @@ namespace UnityEngine
 
 				SphereCollider sphere = rb.GetComponent<SphereCollider>();
 				if (sphere == null || sphere.isTrigger || !Live(sphere)) continue;
-				foreach (BoxCollider box in solidBoxes)
+				PushOut(sphere, solidBoxes, false, n =>
 				{
-					if (box.gameObject == rb.gameObject || ignored.Contains(Tuple.Create((Collider)sphere, (Collider)box))) continue;
-					Vector3 c, min, max;
-					float r;
-					Sphere(sphere, out c, out r);
-					Box(box, out min, out max);
-					Vector3 p = Closest(c, min, max);
-					Vector3 d = c - p;
-					if (d.sqrMagnitude > r * r) continue;
-					Vector3 n;
-					float push;
-					if (d.sqrMagnitude > 1e-10f)
-					{
-						n = d.normalized;
-						push = r - d.magnitude;
-					}
-					else
-					{
-						// The center is inside: leave by the nearest face.
-						float[] gaps = { c.x - min.x, max.x - c.x, c.y - min.y, max.y - c.y, c.z - min.z, max.z - c.z };
-						int i = Array.IndexOf(gaps, gaps.Min());
-						Vector3[] normals = { Vector3.left, Vector3.right, Vector3.down, Vector3.up, Vector3.back, Vector3.forward };
-						n = normals[i];
-						push = gaps[i] + r;
-					}
-					rb.transform.position += n * push;
 					float into = Vector3.Dot(rb.velocity, n);
 					if (into < 0)
 						rb.velocity -= n * (into * (into < -1f ? 1 + rb.bounciness : 1));
-				}
+				});
 			}
+
+			// A character controller does not walk through walls.
+			foreach (CharacterController cc in colliders.OfType<CharacterController>().Where(c => !c.isTrigger))
+				PushOut(cc, solidBoxes, true, null);
 
 			HashSet<Tuple<Collider, Collider>> now = new HashSet<Tuple<Collider, Collider>>();
 			for (int i = 0; i < colliders.Count; i++)
@@ -176,6 +156,48 @@ namespace UnityEngine
 				}
 			}
 			touching = now;
+		}
+
+		/// <summary>
+		/// Moves the collider's object out of each solid box it overlaps (sideways only, if asked),
+		/// and tells hit the box's normal.
+		/// </summary>
+		static void PushOut(Collider collider, List<BoxCollider> boxes, bool sideways, Action<Vector3> hit)
+		{
+			foreach (BoxCollider box in boxes)
+			{
+				if (box.gameObject == collider.gameObject || ignored.Contains(Tuple.Create(collider, (Collider)box))) continue;
+				Vector3 c, min, max;
+				float r;
+				Sphere(collider, out c, out r);
+				Box(box, out min, out max);
+				Vector3 d = c - Closest(c, min, max);
+				if (d.sqrMagnitude > r * r) continue;
+				if (sideways && d.sqrMagnitude > 1e-10f)
+				{
+					d.y = 0;
+					if (d.sqrMagnitude < 1e-10f) continue;
+				}
+				Vector3 n;
+				float push;
+				if (d.sqrMagnitude > 1e-10f)
+				{
+					n = d.normalized;
+					push = r - d.magnitude;
+				}
+				else
+				{
+					// The center is inside: leave by the nearest face.
+					float[] gaps = { c.x - min.x, max.x - c.x, c.y - min.y, max.y - c.y, c.z - min.z, max.z - c.z };
+					if (sideways) gaps[2] = gaps[3] = float.MaxValue;
+					int i = Array.IndexOf(gaps, gaps.Min());
+					Vector3[] normals = { Vector3.left, Vector3.right, Vector3.down, Vector3.up, Vector3.back, Vector3.forward };
+					n = normals[i];
+					push = gaps[i] + r;
+				}
+				collider.transform.position += n * push;
+				if (hit != null) hit(n);
+			}
 		}
 
 		/// <summary>

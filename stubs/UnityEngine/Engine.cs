@@ -30,7 +30,6 @@ namespace UnityEngine
 		static readonly List<Behaviour> behaviours = new List<Behaviour>();
 		static readonly List<Invocation> invokes = new List<Invocation>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
-		static readonly List<KeyValuePair<Object, double>> laterDestroys = new List<KeyValuePair<Object, double>>();
 		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 		static List<Component> building;
 		static int pendingScene = -1;
@@ -47,7 +46,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (GameObject go in objects.ToArray()) if (go.transform.parent == null) Destroy(go);
-			objects.Clear(); behaviours.Clear(); invokes.Clear(); coroutines.Clear(); laterDestroys.Clear(); scenes.Clear();
+			objects.Clear(); behaviours.Clear(); invokes.Clear(); coroutines.Clear(); scenes.Clear();
 			pendingScene = -1; activeScene = -1; exceptions = 0; fixedAccumulator = 0;
 			Time.Reset();
 			Input.Reset();
@@ -115,15 +114,6 @@ namespace UnityEngine
 
 			RunInvokes();
 			RunCoroutines();
-
-			foreach (KeyValuePair<Object, double> d in laterDestroys.ToArray())
-			{
-				if (d.Value <= Time.timeAsDouble)
-				{
-					laterDestroys.Remove(d);
-					Destroy(d.Key);
-				}
-			}
 
 			Input.EndFrame();
 			LoadPendingScene();
@@ -241,8 +231,6 @@ namespace UnityEngine
 			if (comp != null && !(comp is Transform)) comp.gameObject.components.Remove(comp);
 		}
 
-		internal static void DestroyLater(Object o, float t) { laterDestroys.Add(new KeyValuePair<Object, double>(o, Time.timeAsDouble + t)); }
-
 		/// <summary>
 		/// Copies an object with its children and components; fields that point inside the copied
 		/// hierarchy are pointed at the copies. The copy wakes at once.
@@ -359,8 +347,6 @@ namespace UnityEngine
 		{
 			invokes.Add(new Invocation { target = target, method = method, due = Time.timeAsDouble + time, order = invokeOrder++ });
 		}
-
-		internal static void CancelInvokes(MonoBehaviour target) { invokes.RemoveAll(i => i.target == (object)target); }
 
 		static void RunInvokes()
 		{

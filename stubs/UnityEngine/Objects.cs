@@ -30,8 +30,6 @@ namespace UnityEngine
 		public override int GetHashCode() { return base.GetHashCode(); }
 		public override string ToString() { return name; }
 
-		public static void Destroy(Object o) { Engine.Destroy(o); }
-		public static void Destroy(Object o, float t) { Engine.DestroyLater(o, t); }
 		public static void DontDestroyOnLoad(Object o)
 		{
 			GameObject go = o as GameObject ?? (o as Component).gameObject;
@@ -97,27 +95,6 @@ namespace UnityEngine
 		}
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 
-		public T[] GetComponents<T>()
-		{
-			List<T> found = new List<T>();
-			foreach (Component c in components)
-				if (!c.destroyed && c is T) found.Add((T)(object)c);
-			return found.ToArray();
-		}
-
-		public T GetComponentInChildren<T>()
-		{
-			if (!activeInHierarchy) return default(T);
-			T own = GetComponent<T>();
-			if (own != null) return own;
-			foreach (Transform child in transform.children.ToArray())
-			{
-				T found = child.gameObject.GetComponentInChildren<T>();
-				if (found != null) return found;
-			}
-			return default(T);
-		}
-
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
 		/// <summary>
@@ -147,7 +124,6 @@ namespace UnityEngine
 		public bool CompareTag(string t) { return gameObject.tag == t; }
 		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-		public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
 	}
 
 	public class Behaviour : Component
@@ -172,13 +148,10 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time); }
-		public void CancelInvoke() { Engine.CancelInvokes(this); }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
-		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
 		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
 
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class Transform : Component
@@ -208,26 +181,6 @@ namespace UnityEngine
 			Engine.Refresh(gameObject);
 		}
 
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
-
-		/// <summary>
-		/// A child by name, or a path of names separated by '/'.
-		/// </summary>
-		public Transform Find(string path)
-		{
-			Transform current = this;
-			foreach (string part in path.Split('/'))
-			{
-				Transform next = null;
-				foreach (Transform c in current.children)
-					if (!c.destroyed && c.name == part) { next = c; break; }
-				if (next == null) return null;
-				current = next;
-			}
-			return current;
-		}
-
 		public Vector3 position
 		{
 			get { return parentR == null ? localPosition : parentR.TransformPoint(localPosition); }
@@ -240,8 +193,8 @@ namespace UnityEngine
 			set { localRotation = parentR == null ? value : Quaternion.Inverse(parentR.rotation) * value; }
 		}
 
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value.x, value.y, value.z); } }
+		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value.x, value.y, value.z); } }
 		public Vector3 lossyScale { get { return parentR == null ? localScale : Vector3.Scale(parentR.lossyScale, localScale); } }
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
@@ -255,7 +208,6 @@ namespace UnityEngine
 			Vector3 l = Quaternion.Inverse(rotation) * (p - position);
 			return new Vector3(l.x / s.x, l.y / s.y, l.z / s.z);
 		}
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
 		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
@@ -263,9 +215,7 @@ namespace UnityEngine
 			Vector3 d = worldPosition - position;
 			if (d != Vector3.zero) rotation = Quaternion.LookRotation(d, worldUp);
 		}
-		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
 		public void LookAt(Transform target, Vector3 worldUp) { LookAt(target.position, worldUp); }
-		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
 	}
 
 	public class ScriptableObject : Object

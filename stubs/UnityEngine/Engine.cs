@@ -310,9 +310,7 @@ namespace UnityEngine
 			if (m == null) return;
 			try
 			{
-				object result = m.Invoke(target, args);
-				IEnumerator routine = result as IEnumerator;
-				if (routine != null && target is MonoBehaviour) StartCoroutine((MonoBehaviour)target, routine);
+				m.Invoke(target, args);
 			}
 			catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
 		}
@@ -381,7 +379,7 @@ namespace UnityEngine
 
 		/// <summary>
 		/// null and WaitForEndOfFrame resume next frame, WaitForSeconds after that much scaled time,
-		/// a WWW when its download ends, a Coroutine when it ends.
+		/// a WWW when its download ends.
 		/// </summary>
 		static void Step(Coroutine c)
 		{
@@ -401,8 +399,7 @@ namespace UnityEngine
 			c.waitingOn = null;
 			WaitForSeconds w = y as WaitForSeconds;
 			if (w != null) c.resumeTime = Time.timeAsDouble + w.seconds;
-			else if (y is WWW || y is Coroutine) c.waitingOn = y;
-			else if (y is IEnumerator) c.waitingOn = StartCoroutine(c.owner, (IEnumerator)y);
+			else if (y is WWW) c.waitingOn = y;
 		}
 
 		static void RunCoroutines()
@@ -413,8 +410,6 @@ namespace UnityEngine
 				if (Time.frameCount < c.resumeFrame || Time.timeAsDouble + 1e-6 < c.resumeTime) continue;
 				WWW www = c.waitingOn as WWW;
 				if (www != null && !www.isDone) continue;
-				Coroutine inner = c.waitingOn as Coroutine;
-				if (inner != null && !inner.done) continue;
 				Step(c);
 			}
 		}

@@ -67,6 +67,7 @@ public class FakeMultiplayerManager : MonoBehaviour
             }
         }
 
-        RivalNameManager.SetRandomName(opponents);
+        if (opponents.Count > 0) RivalNameManager.SetRandomName(opponents);
+        else RivalNameManager.SetRandomName();
     }
 }

@@ -60,6 +60,27 @@ public class MultiplayerTests
 	}
 
 	/// <summary>
+	/// With only the player's own score on the Rank board, every menu load still names a rival: a
+	/// built-in name when the board holds nobody else.
+	/// </summary>
+	[Fact]
+	public void WithOnlyThePlayerOnTheRankBoardEachMenuLoadNamesARival()
+	{
+		using (GameRun run = new GameRun())
+		{
+			EasyMobile.GameServices.ReportScore(3, "Rank");
+			for (int i = 0; i < 10; i++)
+			{
+				RivalNameManager.currentName = null;
+				UnityEngine.SceneManagement.SceneManager.LoadScene("MainMenu");
+				run.Do("wait 0.1");
+				Assert.Contains(RivalNameManager.currentName, RivalNameManager.nicks);
+			}
+			run.AssertNoExceptions();
+		}
+	}
+
+	/// <summary>
 	/// The season's fifth game is won from those points; the rank panel then shows the new rank,
 	/// and a promotion's or champion's reward (the old rank's) once. The lowest rank can't drop and
 	/// the top rank can't rise.

@@ -369,7 +369,10 @@ public static class Scenes
 		mov.character = go.transform;
 		mov.point = point.transform;
 		mov.rangePoint = Obj("rangePoint", point).transform;
-		go.AddComponent<SphereCollider>().isTrigger = true;
+		SphereCollider trigger = go.AddComponent<SphereCollider>();
+		trigger.isTrigger = true;
+		trigger.center = new Vector3(0, 1.5f, 0);
+		trigger.radius = 2;
 		CharacterController cc = go.AddComponent<CharacterController>();
 		cc.center = new Vector3(0, 1.5f, 0);
 		cc.radius = 0.8f;
@@ -451,10 +454,11 @@ public static class Scenes
 
 		// the field: the computer attacks GoalA at negative x, the player GoalB
 		Box("Floor", new Vector3(0, -0.5f, 0), new Vector3(30, 1, 22));
-		Box("WallNorth", new Vector3(0, 1.5f, 11), new Vector3(30, 3, 1), wallLayer);
-		Box("WallSouth", new Vector3(0, 1.5f, -11), new Vector3(30, 3, 1), wallLayer);
-		Box("WallA", new Vector3(-14.5f, 1.5f, 0), new Vector3(1, 3, 22), wallLayer);
-		Box("WallB", new Vector3(14.5f, 1.5f, 0), new Vector3(1, 3, 22), wallLayer);
+		// walls thick and tall enough that no ball or character gets through or over them
+		Box("WallNorth", new Vector3(0, 10, 15), new Vector3(48, 20, 9), wallLayer);
+		Box("WallSouth", new Vector3(0, 10, -15), new Vector3(48, 20, 9), wallLayer);
+		Box("WallA", new Vector3(-18.5f, 10, 0), new Vector3(9, 20, 40), wallLayer);
+		Box("WallB", new Vector3(18.5f, 10, 0), new Vector3(9, 20, 40), wallLayer);
 		GameObject goalA = Obj("GoalA", new Vector3(-12.75f, 1.5f, 0));
 		BoxCollider goalATrigger = goalA.AddComponent<BoxCollider>();
 		goalATrigger.size = new Vector3(2.5f, 3, 6);

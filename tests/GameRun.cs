@@ -107,7 +107,7 @@ public sealed class GameRun : IDisposable
 	/// <summary>
 	/// Plays as a user watching the field would, for at most that long or until the player has
 	/// that many goals: runs to the ball, tackles a rival who holds it (key M), carries it up a wing
-	/// and shoots past the keeper with a charged shot (holding M).
+	/// and shoots at the far post, past the keeper, with a charged shot (holding M).
 	/// </summary>
 	public void Play(float seconds, int goals = int.MaxValue)
 	{
@@ -127,7 +127,7 @@ public sealed class GameRun : IDisposable
 				}
 				else
 				{
-					Steer(new Vector3(12.75f, 0, -side / 2) - me);
+					Steer(new Vector3(12.75f, 0, -side * 0.7f) - me);
 					Do("wait 0.1", "key M down", "wait 0.3", "key M up", "wait 0.5");
 				}
 			}

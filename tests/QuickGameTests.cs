@@ -93,8 +93,8 @@ public class QuickGameTests
 	}
 
 	/// <summary>
-	/// The computer scores while the player stands still; near the end the player's goals are set
-	/// as a goal sets them, to win, draw or lose by one.
+	/// The computer scores while the player stands still; from near the end the goals are kept, as
+	/// goals set them, at a win, draw or loss by one.
 	/// </summary>
 	[Theory]
 	[InlineData(1, "panelWin", "Rank")]
@@ -106,9 +106,13 @@ public class QuickGameTests
 		{
 			run.StartQuickGame();
 			run.Do("wait 85");
-			if (GameManager.p2Goals == 0) GameManager.p2Goals = 1;
-			if (GameManager.p2Goals + lead > 0) GameManager.p1Goals = GameManager.p2Goals + lead;
-			run.Do("wait 8");
+			run.WaitFor(() =>
+			{
+				if (GameManager.p2Goals + lead > GameManager.p1Goals) GameManager.p1Goals = GameManager.p2Goals + lead;
+				if (GameManager.p1Goals - lead > GameManager.p2Goals) GameManager.p2Goals = GameManager.p1Goals - lead;
+				return GameManager.endGame;
+			}, 10);
+			run.Do("wait 2");
 			Assert.True(run.Active("EndPanel/" + panel));
 			Assert.Equal(lead > 0 ? 750 + 10 * GameManager.p1Goals : 750, GuiManager.coins);
 			Assert.Equal(lead > 0 ? 1 : 0, GameManager.winGames);

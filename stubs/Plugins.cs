@@ -239,15 +239,6 @@ namespace EasyMobile
 			if (LocalUser != null) Report(LocalUser.id, score, leaderboardName);
 		}
 
-		/// <summary>
-		/// Stand-in only, for tests: another player's score on a board.
-		/// </summary>
-		public static void ReportTestScore(string userName, long score, string leaderboardName)
-		{
-			users["player-" + userName] = new User { userName = userName, id = "player-" + userName };
-			Report("player-" + userName, score, leaderboardName);
-		}
-
 		static void Report(string userId, long score, string leaderboardName)
 		{
 			List<Score> board;

@@ -16,15 +16,12 @@ public class MultiplayerTests
 		return run;
 	}
 
-	/// <summary>
-	/// Signed out first, so the won match reports no "Rank" score and the leaderboard stays empty.
-	/// </summary>
 	[Fact]
 	public void PayFindARivalWinAndCountThreePointsBackOnTheRankPanel()
 	{
 		using (GameRun run = Unlocked(0))
 		{
-			run.Do("click main/settingsButton", "click logInOutButton", "click settings/closeButton", "click main/multiplayerButton", "wait 1");
+			run.Do("click main/multiplayerButton", "wait 1");
 			Assert.Equal("Bronze", run.Text("rank/rankText"));
 			Assert.Equal("Games: 0/5", run.Text("rank/gamesText"));
 			Assert.Equal("Points: 0", run.Text("rank/pointsText"));
@@ -41,14 +38,13 @@ public class MultiplayerTests
 			run.Do("wait 1.5");
 			Assert.Equal("GamePlay", run.Scene);
 			Assert.Equal(GameManager.modes.Multiplayer, GameManager.currentMode);
-			Assert.Equal("Unknown", run.Text("MultiplayerSetterInGame/multiplayerPanel/playerNameA"));
+			Assert.Equal(EasyMobile.GameServices.LocalUser.userName, run.Text("MultiplayerSetterInGame/multiplayerPanel/playerNameA"));
 			Assert.Equal(RivalNameManager.currentName, run.Text("MultiplayerSetterInGame/multiplayerPanel/playerNameB"));
 			Assert.False(run.Active("EndPanel/pauseButton"));
 
 			run.Play(100);
 			run.Do("wait 2");
 			Assert.True(run.Active("EndPanel/panelWin"));
-			Assert.DoesNotContain("GameServices: score", run.Log);
 			run.Do("click panelWin/DuplicateRewardSetter/buttonsPanel/menuButton", "wait 1");
 			Assert.Equal("MainMenu", run.Scene);
 			Assert.Equal("Games: 1/5", run.Text("rank/gamesText"));

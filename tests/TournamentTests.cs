@@ -9,16 +9,9 @@ public class TournamentTests
 	/// </summary>
 	const int seed = 2;
 
-	/// <summary>
-	/// Boots with another player on the Rank board, below any win: the menu's FakeMultiplayerManager
-	/// then never finds a page that holds only the player's own score (which throws there; issue 7
-	/// leaves that path as it is).
-	/// </summary>
 	static GameRun Start(GameRun old = null)
 	{
-		GameRun run = old == null ? new GameRun(seed) : GameRun.Restart(old, seed);
-		EasyMobile.GameServices.ReportTestScore("Rival", 0, "Rank");
-		return run;
+		return old == null ? new GameRun(seed) : GameRun.Restart(old, seed);
 	}
 
 	/// <summary>

@@ -152,9 +152,9 @@ public sealed class GameRun : IDisposable
 		{
 			bool holding = BallController.instance.currentState == BallController.states.player1;
 			Steer(holding ? Vector3.zero : BallController.instance.transform.position - BaseController.p1Instance.transform.position);
-			if (BallController.instance.currentState == BallController.states.player2 && !BaseController.p2Instance.isStunned && BaseController.p1Instance.playerDistance < 3.5f)
+			if (BallController.instance.currentState == BallController.states.player2 && !BaseController.p2Instance.isStunned && !BaseController.p1Instance.isStunned && BaseController.p1Instance.canAttack)
 				Do("key M down", "wait 0.02", "key M up", "wait 0.3");
-			return BaseController.p2Instance.isStunned;
+			return BaseController.p2Instance.isStunned && !BaseController.p1Instance.isStunned;
 		}, 60);
 	}
 

@@ -501,11 +501,15 @@ public static class Scenes
 		ia.ballPoint.localPosition = new Vector3(0, 0.25f, 0);
 		ia.layermaskWall = 1 << wallLayer;
 
-		// the goalkeepers on their goal lines
+		// the goalkeepers on their goal lines; no skin setter dresses them, each model wears a hair
+		// picked from the prefabs, which stay out of play as assets do
+		List<GameObject> hairPrefabs = Parts("hair", Obj("hairPrefabs", null, false), 3, true);
 		GameObject keeperA = Obj("KeeperA", new Vector3(-11, 0, 0));
 		((GoalKeeperController)Character<GoalKeeperController>(keeperA, "KeeperAPoint", 5, null)).playerTeam = 1;
 		GameObject keeperB = Obj("KeeperB", new Vector3(11, 0, 0));
 		((GoalKeeperController)Character<GoalKeeperController>(keeperB, "KeeperBPoint", 5, null)).playerTeam = 2;
+		foreach (GameObject keeper in new[] { keeperA, keeperB })
+			keeper.GetComponent<AnimController>().animParents.parent.gameObject.AddComponent<RandomHair>().hairs = hairPrefabs;
 
 		// the start count and the scoreboards
 		GameObject countGo = Obj("StartCount");

@@ -4,7 +4,8 @@
 //   key NAME down|up   a key by its KeyCode name
 //   axis H V           the Horizontal and Vertical axes, -1 to 1
 //   wait SECONDS       runs the game that long
-//   show               prints the scene's name, then each active Text as "path: text"
+//   show               prints the scene's name, then each active Text as "path: text", each Button
+//                      that can be pressed as "path: [button]" and each Toggle as "path: [on]/[off]"
 using System;
 using System.Globalization;
 using System.IO;
@@ -89,7 +90,11 @@ public static class Program
 	static void Show()
 	{
 		Console.WriteLine(SceneManager.GetActiveScene().name);
-		foreach (Text t in Engine.Components<Text>().Where(t => t.isActiveAndEnabled))
-			Console.WriteLine(PathOf(t.transform) + ": " + t.text.Replace("\n", "\\n"));
+		foreach (MonoBehaviour b in Engine.Components<MonoBehaviour>().Where(b => b.isActiveAndEnabled))
+		{
+			if (b is Text) Console.WriteLine(PathOf(b.transform) + ": " + ((Text)b).text.Replace("\n", "\\n"));
+			else if (b is Button && ((Button)b).interactable) Console.WriteLine(PathOf(b.transform) + ": [button]");
+			else if (b is Toggle) Console.WriteLine(PathOf(b.transform) + (((Toggle)b).isOn ? ": [on]" : ": [off]"));
+		}
 	}
 }

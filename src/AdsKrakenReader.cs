@@ -74,6 +74,8 @@ public class AdsKrakenReader : MonoBehaviour {
 
 	void CheckRead(){
 		if(readAndroidValues && readIosValues && readTextures && readAndroidUrls && readIosUrls){
+			// A downloaded version is stored only once all five columns are cached.
+			version = Math.Max(version, sheetVersion);
 			SetKrakenList();
 		}
 	}
@@ -105,13 +107,14 @@ public class AdsKrakenReader : MonoBehaviour {
 
 		if(pos.IsEqual(version_pos)){
 			// A non-numeric or empty version cell, such as the empty string GoSheets returns on
-			// failure, throws here.
-			int newVersion = Convert.ToInt32(value);;
+			// failure, reads as 0, so the cached columns are loaded.
+			int newVersion;
+			int.TryParse(value, out newVersion);
 
 			// Only a strictly newer sheet version triggers a download; an equal or older one
 			// reuses the cached columns.
 			if(version < newVersion){
-				version = newVersion;
+				sheetVersion = newVersion;
 				AdsKrakenManager.index = 0;
 				DownloadData();
 			}else{
@@ -170,6 +173,10 @@ public class AdsKrakenReader : MonoBehaviour {
 	/// value is cached under key + (row - first row) and the next row is requested until "end".
 	/// </summary>
 	void GetData(AdmanReader.Position pos, string value){
+		// An empty cell lies past the sheet or failed to download: the walk stops there, its column
+		// stays unread and the next start downloads again.
+		if(value == string.Empty) return;
+
 		if(pos.row >= androidValues_firstPos.row && pos.column == androidValues_firstPos.column){
 			if(value != "end"){
 				// A list is only recreated while empty, so cells from a walk in progress stay in

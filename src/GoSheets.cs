@@ -41,7 +41,7 @@ public class GoSheets : MonoBehaviour
             yield return null;
         }
  
-        // An empty download, or any cell outside the first row's width or the row count, reports
+        // An empty download, or any cell outside its row's width or the row count, reports
         // string.Empty instead of throwing.
         if(cachedSheet != string.Empty)
         {
@@ -60,7 +60,7 @@ public class GoSheets : MonoBehaviour
                 if(columns.Count > 0)
                 {
                     // retrieve cell data
-                    if(columns.Count >= row && columns[0].Length >= column)
+                    if(columns.Count >= row && columns[row-1].Length >= column)
                     {                                            
                         // row and column are one-based here, so row 2, column 3 reads
                         // columns[1][2].

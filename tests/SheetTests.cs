@@ -28,9 +28,10 @@ public class SheetTests
 	}
 
 	/// <summary>
-	/// Boots with the sheet's url redirected to the written file and runs until OnRead is raised.
+	/// Boots with the sheet's url redirected to the written file and runs until OnRead is raised, or
+	/// for ten seconds when none is awaited.
 	/// </summary>
-	void BootAndRead(GameRun run)
+	void BootAndRead(GameRun run, int awaited = 1)
 	{
 		string redirect = Environment.GetEnvironmentVariable("WWW_REDIRECT");
 		Environment.SetEnvironmentVariable("WWW_REDIRECT", sheetUrl + " " + new Uri(Path.Combine(run.dataDir, "sheet.tsv")).AbsoluteUri);
@@ -39,7 +40,7 @@ public class SheetTests
 			int before = reads;
 			run.Boot();
 			for (int i = 0; i < 100 && reads == before; i++) run.Do("wait 0.1");
-			Assert.Equal(before + 1, reads);
+			Assert.Equal(before + awaited, reads);
 		}
 		finally { Environment.SetEnvironmentVariable("WWW_REDIRECT", redirect); }
 	}
@@ -85,6 +86,52 @@ public class SheetTests
 			// same version: rebuilt from what was kept, where "null" is a kept value too
 			BootAndRead(run);
 			Assert.Equal("https://other", Urls());
+			run.AssertNoExceptions();
+		}
+	}
+
+	/// <summary>
+	/// Offline the sheet can't be read: the list comes from what was kept.
+	/// </summary>
+	[Fact]
+	public void WithNoSheetTheKeptListIsRead()
+	{
+		using (GameRun run = new GameRun(boot: false))
+		{
+			AdsKrakenReader.OnRead += () => reads++;
+			WriteSheet(run, 2, new[] { "50", "a", "https://a" });
+			BootAndRead(run);
+			File.Delete(Path.Combine(run.dataDir, "sheet.tsv"));
+			BootAndRead(run);
+			Assert.Equal("https://a", Urls());
+			run.AssertNoExceptions();
+		}
+	}
+
+	/// <summary>
+	/// A sheet whose columns have no end marker: each walk stops at the sheet's last row, nothing
+	/// past it is kept, no list is raised, and the same version is downloaded again at the next
+	/// start.
+	/// </summary>
+	[Fact]
+	public void ColumnsWithoutTheirEndAreFetchedAgainAtTheNextStart()
+	{
+		using (GameRun run = new GameRun(boot: false))
+		{
+			AdsKrakenReader.OnRead += () => reads++;
+			WriteSheet(run, 4, new[] { "50", "a", "https://a" }, new[] { "80", "b", "https://b" });
+			string sheet = Path.Combine(run.dataDir, "sheet.tsv");
+			File.WriteAllText(sheet, File.ReadAllText(sheet).Replace("\tgame\tend\tend\t\t\t\tend\t\tend\t\tend\n", ""));
+			BootAndRead(run, 0);
+			Assert.Equal("https://b", PlayerPrefs.GetString("androidUrls1"));
+			Assert.False(PlayerPrefs.HasKey("androidUrls2"));
+			Assert.Equal(0, PlayerPrefs.GetInt("sheetVersion_adsKraken"));
+			run.AssertNoExceptions();
+
+			WriteSheet(run, 4, new[] { "50", "a", "https://a" }, new[] { "80", "b", "https://b" }, new[] { "70", "c", "https://c" });
+			BootAndRead(run);
+			Assert.Equal("https://b https://c https://a", Urls());
+			Assert.Equal(4, PlayerPrefs.GetInt("sheetVersion_adsKraken"));
 			run.AssertNoExceptions();
 		}
 	}

@@ -9,7 +9,11 @@ public class CoinsReward : MonoBehaviour
     public Text amount;
     public int coins = 100;
     Button button;
-    bool active;
+    /// <summary>
+    /// The coin button whose ad is showing; a button whose ad closed without reward loses it to
+    /// the next one.
+    /// </summary>
+    static CoinsReward active;
 
     void Awake()
     {
@@ -36,7 +40,7 @@ public class CoinsReward : MonoBehaviour
 
     void ShowVideoReward()
     {
-        // If no ad is ready the player sees a message, and active stays false.
+        // If no ad is ready the player sees a message, and active stays as it was.
         if (!Adman.instance.CheckRewardedAdIsReady())
         {
             MsgManager.SendMsg(SentencesReader.instance.Translation(49));
@@ -44,20 +48,20 @@ public class CoinsReward : MonoBehaviour
         }
 
         // Set before showing so that GetReward accepts only the reward from this request.
-        active = true;
+        active = this;
         Adman.instance.ShowRewardedAd();
         AnalyticsManager.instance.SendEvent("Monetization", "Get Coins");
     }
 
     void GetReward()
     {
-        // Other CoinsReward buttons also receive the shared reward event and ignore it with this
-        // flag.
-        if (!active)
+        // Other CoinsReward buttons also receive the shared reward event and ignore it unless
+        // they started the ad.
+        if (active != this)
             return;
 
         // Cleared first so that a repeated event cannot pay twice.
-        active = false;
+        active = null;
         GuiManager.coins += coins;
         MsgManager.SendMsg(SentencesReader.instance.Translation(67).Replace("#VAR", coins.ToString()));
     }

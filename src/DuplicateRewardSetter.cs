@@ -86,9 +86,9 @@ public class DuplicateRewardSetter : MonoBehaviour
         active = false;
 
         amountOfVideos++;
-        // Each ad pays the base amount times the ad count: base 30 gives 30 then 60, so 120 with
-        // the first payout.
-        GuiManager.coins += (baseAmount * amountOfVideos);
+        // Each ad pays the base amount once more: base 30 gives 30 then 30, so 90 with the first
+        // payout.
+        GuiManager.coins += baseAmount;
 
         if (amountOfVideos >= 2)
         {

@@ -23,12 +23,19 @@ namespace UnityEngine.Advertisements
 
 	/// <summary>
 	/// An ad service: Initialize marks it initialized, it is ready from then on while the device is
-	/// online (no ad loads offline), and Show plays at once and reports Finished.
+	/// online (no ad loads offline), and Show plays at once and reports Finished, or Skipped when a
+	/// test's own call has the player close it early.
 	/// </summary>
 	public static class Advertisement
 	{
 		public static string gameId { get { return "1000000"; } }
 		public static bool isInitialized { get; private set; }
+		static bool skipNext;
+
+		/// <summary>
+		/// Stand-in only, for tests: the player closes the next ad before its end.
+		/// </summary>
+		public static void LetTestSkip() { skipNext = true; }
 
 		public static void Initialize(string gameId, bool testMode)
 		{
@@ -44,7 +51,9 @@ namespace UnityEngine.Advertisements
 		public static void Show(string placementId, ShowOptions options)
 		{
 			Debug.Log("Ads: shown " + placementId);
-			if (options != null && options.resultCallback != null) options.resultCallback(ShowResult.Finished);
+			ShowResult result = skipNext ? ShowResult.Skipped : ShowResult.Finished;
+			skipNext = false;
+			if (options != null && options.resultCallback != null) options.resultCallback(result);
 		}
 
 		public static class Banner
@@ -53,7 +62,7 @@ namespace UnityEngine.Advertisements
 			public static void Hide() { Debug.Log("Ads: banner hidden"); }
 		}
 
-		internal static void Reset() { isInitialized = false; }
+		internal static void Reset() { isInitialized = false; skipNext = false; }
 	}
 }
 

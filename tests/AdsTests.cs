@@ -39,6 +39,34 @@ public class AdsTests
 	}
 
 	/// <summary>
+	/// A coin button whose video the player closed early does not take the next coin button's
+	/// reward.
+	/// </summary>
+	[Fact]
+	public void ASkippedCoinVideoLeavesTheNextCoinButtonsRewardToItsOwn()
+	{
+		using (GameRun run = new GameRun())
+		{
+			run.Do("click PanelManager/main/shopButton");
+			GameObject more = new GameObject("moreCoins");
+			more.SetActive(false);
+			more.transform.SetParent(run.Find("PanelManager/shop").transform);
+			more.AddComponent<UnityEngine.UI.Button>();
+			CoinsReward second = more.AddComponent<CoinsReward>();
+			second.amount = new GameObject("amount").AddComponent<UnityEngine.UI.Text>();
+			second.coins = 200;
+			more.SetActive(true);
+
+			UnityEngine.Advertisements.Advertisement.LetTestSkip();
+			run.Do("click PanelManager/shop/CoinsReward");
+			Assert.Equal(750, GuiManager.coins);
+			run.Do("click PanelManager/shop/moreCoins");
+			Assert.Equal(950, GuiManager.coins);
+			run.AssertNoExceptions();
+		}
+	}
+
+	/// <summary>
 	/// Takes a power boost from the offer at kick-off: its reward panel names it, and closing it
 	/// goes back to the match.
 	/// </summary>
@@ -98,11 +126,11 @@ public class AdsTests
 	}
 
 	/// <summary>
-	/// After a quick-game win the first video pays the base again and the second twice the base;
-	/// the boosts on offer take nothing from those ads.
+	/// After a quick-game win each of the two videos pays the base again, as much as the panel
+	/// shows; the boosts on offer take nothing from those ads.
 	/// </summary>
 	[Fact]
-	public void TheDuplicatePaysTheBaseThenTwiceTheBase()
+	public void EachDuplicateVideoPaysTheBaseOnce()
 	{
 		using (GameRun run = new GameRun())
 		{
@@ -117,9 +145,10 @@ public class AdsTests
 			Assert.Equal(750 + 2 * win, GuiManager.coins);
 			Assert.Equal((2 * win).ToString(), run.Text(panel + "duplicatePanel/currentAmount"));
 			run.Do("click " + panel + "duplicatePanel/button");
-			Assert.Equal(750 + 4 * win, GuiManager.coins);
+			Assert.Equal(750 + 3 * win, GuiManager.coins);
 			Assert.False(run.Active(panel + "duplicatePanel"));
 			Assert.True(run.Active(panel + "buttonsPanel"));
+			Assert.Equal("+" + 3 * win, run.Text(panel + "buttonsPanel/finalAmount"));
 			Assert.False(StatRewardSetter.getAttack || StatRewardSetter.getShot || StatRewardSetter.getSpeed);
 			run.AssertNoExceptions();
 		}

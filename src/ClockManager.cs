@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Countdown that persists across sessions: start time and notified flag live in PlayerPrefs under
@@ -18,13 +19,14 @@ public class ClockManager : MonoBehaviour {
 			// Reading startedTime on a fresh clock saves now as its start, so the countdown begins
 			// at first read.
 			if ( PlayerPrefs.GetString (clockName, "nodate") == "nodate" ) {
-				PlayerPrefs.SetString (clockName, DateTime.Now.ToString ()); 
+				PlayerPrefs.SetString (clockName, DateTime.Now.ToString (CultureInfo.InvariantCulture)); 
 			}
-			// Parsed with the current culture, the same one ToString used when saving.
-			return DateTime.Parse (PlayerPrefs.GetString (clockName, "nodate"));
+			// Saved and parsed with the invariant culture, so a change of the device's language or
+			// region between sessions reads the same date.
+			return DateTime.Parse (PlayerPrefs.GetString (clockName, "nodate"), CultureInfo.InvariantCulture);
 		}
 		set {
-			PlayerPrefs.SetString (clockName, value.ToString () );
+			PlayerPrefs.SetString (clockName, value.ToString (CultureInfo.InvariantCulture) );
 		}
 	}
 

@@ -65,11 +65,14 @@ public class RewardManager : MonoBehaviour {
 	void Claim () {
 		// Coins are added only on claim. Closing the panel any other way leaves the amount unpaid.
 		GuiManager.coins += amount;
+		// An ad started here that closed without reward is no longer pending.
+		currentReward = buttonTypes.none;
 		rewardPanel.SetActive (false);
 	}
 
 	void ShowRewardSkin (int rewardAmount, buttonTypes buttonType = buttonTypes.none, string msg = "") {
 		amount = rewardAmount;
+		currentReward = buttonTypes.none;
 		amountLabel.text = rewardAmount.ToString ();
 		rewardMsg.text = msg;
 		claimButton.gameObject.SetActive (true);

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -72,6 +73,49 @@ public class RouletteTests
 		}
 	}
 
+	/// <summary>
+	/// A retry video closed early and then the prize claimed: a later video from the shop pays no
+	/// ticket and no prize again.
+	/// </summary>
+	[Fact]
+	public void ARetryVideoClosedEarlyPaysNothingLater()
+	{
+		using (GameRun run = new GameRun())
+		{
+			run.Do("click PanelManager/main/rouletteButton", "click buttonSpin", "wait 1");
+			int prize = int.Parse(run.Text(amount));
+			UnityEngine.Advertisements.Advertisement.LetTestSkip();
+			run.Do("click retryButton", "click claimButton", "click backButton", "click PanelManager/main/shopButton", "click PanelManager/shop/CoinsReward");
+			Assert.Equal(750 + prize + 100, GuiManager.coins);
+			Assert.Equal(0, GuiManager.tickets);
+			Assert.False(run.Active("RewardManager/rewardPanel"));
+			run.AssertNoExceptions();
+		}
+	}
+
+	/// <summary>
+	/// The clock started under one region's calendar counts on under another's.
+	/// </summary>
+	[Fact]
+	public void TheClockCountsOnAfterTheDevicesRegionChanges()
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		try
+		{
+			using (GameRun run = new GameRun())
+			{
+				CultureInfo.CurrentCulture = new CultureInfo("th-TH");
+				run.Do("click PanelManager/main/rouletteButton", "click buttonSpin", "wait 1", "click claimButton", "click backButton", "wait 1");
+				CultureInfo.CurrentCulture = new CultureInfo("en-US");
+				run.Boot();
+				Assert.StartsWith("05:59:", run.Text("rouletteButton/timeLabelInButton"));
+				Assert.Equal(0, GuiManager.tickets);
+				run.AssertNoExceptions();
+			}
+		}
+		finally { CultureInfo.CurrentCulture = culture; }
+	}
+
 	[Fact]
 	public void ClockAddsATicketOnceItsStoredStartLiesSixHoursBack()
 	{
@@ -83,7 +127,7 @@ public class RouletteTests
 			run.AssertNoExceptions();
 
 			// the game is quit; when it starts again, the clock's start lies six hours back
-			PlayerPrefs.SetString("rouletteClock", DateTime.Now.AddHours(-6).ToString());
+			PlayerPrefs.SetString("rouletteClock", DateTime.Now.AddHours(-6).ToString(CultureInfo.InvariantCulture));
 			run.Boot();
 			Assert.Equal(1, GuiManager.tickets);
 			Assert.Contains("Notifications: cancelled " + PlayerPrefs.GetString("LocalNotification_n_roulette"), run.Log);

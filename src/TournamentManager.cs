@@ -124,6 +124,10 @@ public class TournamentManager : MonoBehaviour
     {
         TournamentInfo current = GuiManager.tournaments[currentTournament];
 
+        // A locked tournament can't be entered.
+        if (!current.unlock)
+            return;
+
         // Too few coins opens the shop and nothing is spent.
         if (current.price > GuiManager.coins)
         {
@@ -144,6 +148,9 @@ public class TournamentManager : MonoBehaviour
     bool active = false;
     private void VideoRewardEntry()
     {
+        if (!GuiManager.tournaments[currentTournament].unlock)
+            return;
+
         if (!Adman.instance.CheckRewardedAdIsReady())
         {
             MsgManager.SendMsg(SentencesReader.instance.Translation(49));

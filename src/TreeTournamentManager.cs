@@ -163,6 +163,7 @@ public class TreeTournamentManager : MonoBehaviour
         phase1 = new List<CombatData>();
         phase2 = new List<CombatData>() { new CombatData(2, 0, 0, 0), new CombatData(2, 1, 0, 0) };
         phase3 = new CombatData(3, 0, 0, 0);
+        phase2[0].winner = phase2[1].winner = phase3.winner = 0;
 
         // Draws two distinct champions per match without replacement, so four matches use all
         // eight.
@@ -233,14 +234,22 @@ public class TreeTournamentManager : MonoBehaviour
                     CreateTournamentPhase2();
                 }
                 else
+                {
+                    // The lost match stays current, so the retry panel can replay it after a
+                    // restart.
+                    currentCombat = combat;
                     PreLoseTournament();
+                }
 
             }
         }
         if (currentPhase == 2)
         {
             CombatData combat = GetPlayerCombatInPhase(phase2);
-            if (combat.winner == 0)
+            // No match of the player's: the player is out and the rest of the bracket is played out.
+            if (combat == null)
+                LoseTournament();
+            else if (combat.winner == 0)
                 currentCombat = combat;
             else if (combat.winner != 0)
             {
@@ -249,14 +258,19 @@ public class TreeTournamentManager : MonoBehaviour
                     CreateTournamentPhase3();
                 }
                 else
+                {
+                    currentCombat = combat;
                     PreLoseTournament();
+                }
             }
                 
         }
         if (currentPhase == 3)
         {
-            CombatData combat = phase3;
-            if (combat.winner == 0)
+            CombatData combat = GetPlayerCombatInPhase(new List<CombatData>() { phase3 });
+            if (combat == null)
+                LoseTournament();
+            else if (combat.winner == 0)
                 currentCombat = combat;
             else if (combat.winner != 0)
             {
@@ -265,7 +279,10 @@ public class TreeTournamentManager : MonoBehaviour
                     WinTournament();
                 }
                 else
+                {
+                    currentCombat = combat;
                     PreLoseTournament();
+                }
             }
                 
         }
@@ -338,7 +355,7 @@ public class TreeTournamentManager : MonoBehaviour
         NotifyWin();
         PanelManager.ShowTournament();
 
-        AnalyticsManager.instance.SendEvent("Tournament", GuiManager.tournaments[TournamentManager.currentTournament].tournamentName, "Win");
+        AnalyticsManager.instance.SendEvent("Tournament", GuiManager.tournaments[TournamentManager.currentTournamentPlaying].tournamentName, "Win");
         AnalyticsManager.instance.SendEvent("Tournament", "Global", "Win");
     }
     public void PreLoseTournament()
@@ -370,7 +387,7 @@ public class TreeTournamentManager : MonoBehaviour
             Invoke("CallLose", 1f);
         }
 
-        AnalyticsManager.instance.SendEvent("Tournament", GuiManager.tournaments[TournamentManager.currentTournament].tournamentName, "Lose");
+        AnalyticsManager.instance.SendEvent("Tournament", GuiManager.tournaments[TournamentManager.currentTournamentPlaying].tournamentName, "Lose");
         AnalyticsManager.instance.SendEvent("Tournament", "Global", "Lose");
     }
 

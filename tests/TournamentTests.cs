@@ -108,6 +108,73 @@ public class TournamentTests
 	}
 
 	[Fact]
+	public void ALockedTournamentCannotBeEntered()
+	{
+		using (GameRun run = new GameRun())
+		{
+			run.Do("click tournamentButton", "click tournament/buttonRight", "click tournament/buttonBuyEntry", "click tournament/buttonVideoReward", "wait 1");
+			Assert.True(run.Active("tournament/lockedLabel"));
+			Assert.Equal(750, GuiManager.coins);
+			Assert.Equal(-1, TournamentManager.currentTournamentPlaying);
+			Assert.False(run.Active("PanelManager/tournamentTree"));
+			run.AssertNoExceptions();
+		}
+	}
+
+	/// <summary>
+	/// The game restarts after a lost match: the tree offers the retry again, and its video replays
+	/// that match.
+	/// </summary>
+	[Fact]
+	public void ALostMatchCanBeRetriedAfterARestart()
+	{
+		using (GameRun run = Start())
+		{
+			run.Do("click tournamentButton", "click tournament/buttonBuyEntry");
+			Match(run, false);
+			using (GameRun again = Start(run))
+			{
+				again.Do("click tournamentButton");
+				Assert.True(again.Active("PanelManager/retryTournament"));
+				again.Do("click retryTournament/buttonVideo", "click randomCharacter/cancelButton", "wait 1");
+				Assert.Equal("GamePlay", again.Scene);
+				Assert.Equal(0, TreeTournamentManager.currentCombat.winner);
+				Assert.Equal(1, TreeTournamentManager.currentPhase);
+				again.AssertNoExceptions();
+			}
+		}
+	}
+
+	/// <summary>
+	/// The game restarts while the rounds after a refused retry are played out: the tree plays
+	/// them to the end and shows the loss, in either later round.
+	/// </summary>
+	[Theory]
+	[InlineData(0.6f, 2)]
+	[InlineData(1.1f, 3)]
+	public void ABracketPlayedOutWithoutThePlayerEndsInALossAfterARestart(float wait, int phase)
+	{
+		using (GameRun run = Start())
+		{
+			run.Do("click tournamentButton", "click tournament/buttonBuyEntry");
+			Match(run, false);
+			run.Do("click retryTournament/buttonCancel", "wait " + wait.ToString(System.Globalization.CultureInfo.InvariantCulture));
+			Assert.Equal(phase, TreeTournamentManager.currentPhase);
+			using (GameRun again = Start(run))
+			{
+				again.Do("click tournamentButton");
+				Assert.False(again.Active("tournamentTree/buttonPlay"));
+				again.Do("wait 2");
+				Assert.Equal(4, TreeTournamentManager.currentPhase);
+				Assert.True(again.Active("TournamentResult/panel/loseMsg"));
+				Assert.NotEqual(0, TreeTournamentManager.phase3.winner);
+				Assert.NotEqual(1, TreeTournamentManager.phase3.winner);
+				again.AssertNoExceptions();
+			}
+		}
+	}
+
+	[Fact]
 	public void EntryWithoutEnoughCoinsOpensTheShop()
 	{
 		using (GameRun run = new GameRun())

@@ -23,6 +23,11 @@ public static class Program
 	/// </summary>
 	const string sheetUrl = "https://docs.google.com/spreadsheets/d/SHEET_ID/export?format=tsv&id=SHEET_ID&gid=0";
 
+	/// <summary>
+	/// The object last pressed, which the event system keeps as its selection.
+	/// </summary>
+	static GameObject selected;
+
 	public static void Main()
 	{
 		Boot();
@@ -82,7 +87,8 @@ public static class Program
 			return;
 		}
 		EventTrigger trigger = go.GetComponent<EventTrigger>();
-		if (trigger != null) trigger.Send(EventTriggerType.PointerEnter);
+		if (trigger != null) trigger.Send(EventTriggerType.PointerEnter, selected);
+		selected = go;
 		if (button != null) button.onClick.Invoke();
 		else toggle.isOn = !toggle.isOn;
 	}

@@ -50,7 +50,8 @@ public class RateMeManager : MonoBehaviour {
 	}
 
 	public void OnChangeBaseEventData(BaseEventData data){
-		OnChangeToggle (data.selectedObject.GetComponent<Toggle> ());
+		// The star under the pointer, not the selected object.
+		OnChangeToggle (((PointerEventData)data).pointerEnter.GetComponentInParent<Toggle> ());
 	}
 
 	public void OnChangeToggle(Toggle current){

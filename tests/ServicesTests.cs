@@ -111,7 +111,7 @@ public class ServicesTests
 		{
 			run.Do(ThirdMain.Take(4).ToArray());
 			Assert.False(run.Active("RateMeManager/rateMePanel"));
-			run.Do(ThirdMain.Skip(4).Concat(new[] { "click star4" }).ToArray());
+			run.Do(ThirdMain.Skip(4).Concat(new[] { "click star2", "click star4" }).ToArray());
 			Assert.Equal(new[] { true, true, true, true, false }, RateMeManager.instance.starsToggles.Select(t => t.isOn));
 			run.Do("click rateButton");
 			Assert.False(run.Active("RateMeManager/rateMePanel"));

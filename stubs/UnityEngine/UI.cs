@@ -94,8 +94,14 @@ namespace UnityEngine.EventSystems
 		public GameObject selectedObject;
 	}
 
+	public class PointerEventData : BaseEventData
+	{
+		public GameObject pointerEnter;
+	}
+
 	/// <summary>
-	/// The host sends a pointer event with Send.
+	/// The host sends a pointer event with Send: the pointer is over this object, and the selection
+	/// is the object last pressed, as the event system keeps it.
 	/// </summary>
 	public class EventTrigger : MonoBehaviour
 	{
@@ -109,10 +115,10 @@ namespace UnityEngine.EventSystems
 
 		public List<Entry> triggers = new List<Entry>();
 
-		public void Send(EventTriggerType type)
+		public void Send(EventTriggerType type, GameObject selected)
 		{
 			foreach (Entry e in triggers.ToArray())
-				if (e.eventID == type) e.callback.Invoke(new BaseEventData { selectedObject = gameObject });
+				if (e.eventID == type) e.callback.Invoke(new PointerEventData { pointerEnter = gameObject, selectedObject = selected });
 		}
 	}
 }

@@ -8,6 +8,8 @@ public static class NotificationsManager {
 	/// seconds is an offset from now, e.g. 3600 fires one hour later.
 	/// </summary>
 	public static void CreateNotification ( string key, string title, string message, int seconds ) {
+		// A notification already scheduled under this key is replaced, not left pending.
+		CancelNotification (key);
 		NotificationContent notification = new NotificationContent ();
 		notification.title = title;
 		notification.body = message;
@@ -15,8 +17,7 @@ public static class NotificationsManager {
 		DateTime fireDate = DateTime.Now.Add (new TimeSpan(0, 0, seconds));
 
 		string notiId = Notifications.ScheduleLocalNotification(fireDate, notification);
-		// The returned id is stored per key so CancelNotification can find it later; a second call
-		// with the same key replaces the stored id.
+		// The returned id is stored per key so CancelNotification can find it later.
 		PlayerPrefs.SetString ("LocalNotification_" + key, notiId);
 	}
 

@@ -12,7 +12,7 @@ public class NumScoreAnim : MonoBehaviour
     [Header("Setup")]
     public modes mode;
     /// <summary>
-    /// If set, this digit wraps at 6 instead of 9, as a tens-of-seconds digit does.
+    /// If set, this digit runs 0 to 5 instead of 0 to 9, as a tens-of-seconds digit does.
     /// </summary>
     public bool maxNum6;
     [Range(0, 9)]
@@ -51,7 +51,7 @@ public class NumScoreAnim : MonoBehaviour
         if (work)
         {
             work = false;
-            SetNum(to);
+            Apply();
         }
     }
 
@@ -87,9 +87,9 @@ public class NumScoreAnim : MonoBehaviour
         if (mode == modes.increase)
         {
             // When counting up, the old face is the digit before the new one. From 0 it wraps to
-            // the maximum (6 or 9).
+            // the maximum (5 or 9).
             if(num <= 0)
-                from = maxNum6 ? 6 : 9;
+                from = maxNum6 ? 5 : 9;
             else
                 from = num - 1;
         }
@@ -97,7 +97,7 @@ public class NumScoreAnim : MonoBehaviour
         {
             // When counting down, the old face is the digit after the new one. From the maximum it
             // wraps to 0.
-            if ((!maxNum6 && num >= 9) || (maxNum6 && num >= 6))
+            if ((!maxNum6 && num >= 9) || (maxNum6 && num >= 5))
                 from = 0;
             else
                 from = num + 1;

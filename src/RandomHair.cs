@@ -4,6 +4,7 @@ using UnityEngine;
 public class RandomHair : MonoBehaviour
 {
     public List<GameObject> hairs;
+    GameObject hair;
 
     void OnEnable()
     {
@@ -15,9 +16,12 @@ public class RandomHair : MonoBehaviour
         // Picks one hair prefab uniformly; an empty list makes the index fail, so at least one
         // entry is required.
         int i = Random.Range(0, hairs.Count);
+        // Each enable replaces the hair of the one before.
+        if (hair != null)
+            Destroy(hair);
         var g = Instantiate<GameObject>(hairs[i], transform);
+        hair = g;
         g.transform.localPosition = Vector3.zero;
-        // Each enable adds another instance; earlier ones are never destroyed here.
         g.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
     }
 }

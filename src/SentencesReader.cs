@@ -95,7 +95,7 @@ public class SentencesReader : MonoBehaviour
 	
 	public string Translation(int idPhrase, int _idLanguage = -1){
 		string oldPhrase;
-		string[] phraseList = new string[wordList.Count];
+		string[] phraseList = new string[0];
 		string newPhrase = string.Empty;
 		int l = 0;
 
@@ -105,14 +105,13 @@ public class SentencesReader : MonoBehaviour
 			l = PlayerPrefs.GetInt("LanguageSelected", 1);
 		}
 		
-		// An id past the table leaves phraseList filled with nulls, so column l can return null
-		// instead of "Unknown".
+		// An id past the table leaves phraseList empty, so it reads "Unknown".
 		if(idPhrase < wordList.Count){
 			oldPhrase = wordList[idPhrase];
 			// "#NL#" in the table stands for a line break.
 			oldPhrase = oldPhrase.Replace("#NL#", "\n");
-			// RemoveEmptyEntries shifts later columns left when a translation is blank.
-			phraseList = oldPhrase.Split(new char[] {'|'}, System.StringSplitOptions.RemoveEmptyEntries);
+			// A blank translation keeps its column, so the later languages stay in place.
+			phraseList = oldPhrase.Split(new char[] {'|'});
 		}
 		
 		if(l >= phraseList.Length){

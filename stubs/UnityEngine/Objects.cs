@@ -37,6 +37,8 @@ namespace UnityEngine
 			go.kept = true;
 		}
 
+		public static void Destroy(Object o) { Engine.Destroy(o); }
+
 		public static T Instantiate<T>(T original) where T : Object { return Instantiate(original, null); }
 		public static T Instantiate<T>(T original, Transform parent) where T : Object
 		{

@@ -75,8 +75,7 @@ public class TreeTournamentManager : MonoBehaviour
         {
             if (winner <= 0)
             {
-                int RNG = Random.Range(0, 2) <= 0 ? playerB : playerA;
-                winner = RNG;
+                winner = Random.Range(0, 2) <= 0 ? playerB : playerA;
             }
             return winner;
         }
@@ -327,10 +326,9 @@ public class TreeTournamentManager : MonoBehaviour
     /// <summary>
     /// Unlocks only up to tournament index 3; later indices unlock nothing.
     /// </summary>
-    private void UnlockNextTourunament()
+    private void UnlockNextTournament()
     {
-        int currentTournament = TournamentManager.currentTournamentPlaying;
-        switch (currentTournament)
+        switch (TournamentManager.currentTournamentPlaying)
         {
             case 0:
                 GuiManager.tournaments[1].unlock = true;
@@ -350,7 +348,7 @@ public class TreeTournamentManager : MonoBehaviour
     public void WinTournament()
     {
         currentPhase = 4;
-        UnlockNextTourunament();
+        UnlockNextTournament();
 
         NotifyWin();
         PanelManager.ShowTournament();

@@ -39,7 +39,7 @@ public class AdsKrakenReader : MonoBehaviour {
 	readonly string version_key = "sheetVersion_adsKraken";
 	readonly string androidValues_key = "androidValues";
 	readonly string iosValues_key = "iosValues";
-	readonly string testures_key = "texture";
+	readonly string textures_key = "texture";
 	readonly string androidUrls_key = "androidUrls";
 	readonly string iosUrls_key = "iosUrls";
 
@@ -143,7 +143,7 @@ public class AdsKrakenReader : MonoBehaviour {
 	void LoadSavedData(){
 		androidValues 	= LoadColumn(androidValues_key);	readAndroidValues 	= true;
 		iosValues 		= LoadColumn(iosValues_key);		readIosValues 		= true;
-		textures 		= LoadColumn(testures_key);			readTextures 		= true;
+		textures 		= LoadColumn(textures_key);			readTextures 		= true;
 		androidUrls 	= LoadColumn(androidUrls_key);		readAndroidUrls 	= true;
 		iosUrls 		= LoadColumn(iosUrls_key);			readIosUrls 		= true;
 	}
@@ -228,14 +228,14 @@ public class AdsKrakenReader : MonoBehaviour {
 				textures.Add(value);
 
 				int n = pos.row - textures_firstPos.row;
-				PlayerPrefs.SetString(  testures_key + n, value);
+				PlayerPrefs.SetString(  textures_key + n, value);
 
 				GetCell(new AdmanReader.Position(pos.row + 1, pos.column));
 			}else{
 				readTextures = true;
 
 				int n = pos.row - androidValues_firstPos.row;
-				PlayerPrefs.SetString(  testures_key + n, value);
+				PlayerPrefs.SetString(  textures_key + n, value);
 			}
 		}
 
@@ -326,7 +326,7 @@ public class AdsKrakenReader : MonoBehaviour {
 		}
 
 		public static IComparer<AdKraken> sortAdGroups() {
-			return (IComparer<AdKraken>) new Comparator();
+			return new Comparator();
 		}
 	}
 

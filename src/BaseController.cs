@@ -109,8 +109,8 @@ public class BaseController : MonoBehaviour {
 
 		// A stunned holder loses the ball with a weak shot of power 5 along its facing.
 		if(player == (int)BallController.instance.currentState){
-			Vector3 ballDir = player == 1 ? p1Instance.transform.position : p2Instance.transform.position;
-			Vector3 dir = new Vector3(ballPoint.position.x,0.25f,ballPoint.position.z) - ballDir;
+			Vector3 holderPosition = player == 1 ? p1Instance.transform.position : p2Instance.transform.position;
+			Vector3 dir = new Vector3(ballPoint.position.x,0.25f,ballPoint.position.z) - holderPosition;
 			BallController.instance.Shot(dir,5);
         }
 

@@ -27,12 +27,12 @@ public class CoinsSetter : MonoBehaviour
     /// </summary>
     void SetValue()
     {
-        int vr = System.Convert.ToInt32(myText.text);
-        if (GuiManager.coins > vr)
+        int shown = System.Convert.ToInt32(myText.text);
+        if (GuiManager.coins > shown)
         {
             // A gain shows the difference and then updates the total after half a second; a loss
             // or no change updates at once.
-            extraCoins.text = "+ " + (GuiManager.coins - vr);
+            extraCoins.text = "+ " + (GuiManager.coins - shown);
             extraCoins.gameObject.SetActive(true);
             // Set is called by name through Invoke.
             Invoke("Set", 0.5f);

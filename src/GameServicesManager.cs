@@ -156,9 +156,9 @@ public class GameServicesManager : MonoBehaviour {
 		if (GameServices.IsInitialized() && isConnected)
 			GameServices.ShowLeaderboardUI (id);
 	}
-	public void ShowLeaderboards(string id, TimeScope tipeScope){
+	public void ShowLeaderboards(string id, TimeScope timeScope){
 		if (GameServices.IsInitialized() && isConnected)
-			GameServices.ShowLeaderboardUI (id, tipeScope);
+			GameServices.ShowLeaderboardUI (id, timeScope);
 	}
 
 	public void SubmitScore(string id, int score ){

@@ -63,15 +63,15 @@ public static class GuiManager
         get { return SerializationManager.ReadFileInt("lives", maxLives); }
         set
         {
-            int vr = value;
+            int clamped = value;
             // Neither coins, hardCoins nor tickets are clamped, so they can be saved negative.
             if (value >= maxLives)
-                vr = maxLives; 
+                clamped = maxLives; 
 
-            if (vr <= 0)
-                vr = 0;
+            if (clamped <= 0)
+                clamped = 0;
 
-            SerializationManager.SaveFile("lives", vr);
+            SerializationManager.SaveFile("lives", clamped);
             NotifyChangeLives();
         }
     }

@@ -100,15 +100,15 @@ public class MultiplayerManager : MonoBehaviour
     /// Each element is swapped with any random index. This shuffles the list, though the orders are
     /// not equally likely.
     /// </summary>
-    public static void Shuffle<T>(List<T> Array)  
+    public static void Shuffle<T>(List<T> list)  
         {
-        int n = Array.Count;
+        int n = list.Count;
         for (int i = 0; i < n; i++)
         {
             int r = UnityEngine.Random.Range(0, n);
-            T t = Array[i];
-            Array[i] = Array[r];
-            Array[r] = t;
+            T t = list[i];
+            list[i] = list[r];
+            list[r] = t;
         }
     }
 }

@@ -125,7 +125,7 @@ public class NumScoreAnim : MonoBehaviour
     IEnumerator Anim ()
     {
         Vector3 origin = new Vector3(-180f, 0f, 0f);
-        Vector3 destiny = Vector3.zero;
+        Vector3 destination = Vector3.zero;
         float step = 0;
 
         yield return new WaitForSeconds(0.15f);
@@ -138,7 +138,7 @@ public class NumScoreAnim : MonoBehaviour
             if (step >= 1f)
                 step = 1f;
 
-            newBot.transform.localEulerAngles = Vector3.Lerp(origin, destiny, step);
+            newBot.transform.localEulerAngles = Vector3.Lerp(origin, destination, step);
 
             if (!newTop.activeSelf && step > 0.1f)
                 newTop.SetActive(true);

@@ -29,7 +29,7 @@ public class StartCount : MonoBehaviour
 
     public void InitStartCount()
     {
-        StartCoroutine(PlayFirts3Beeps());
+        StartCoroutine(PlayFirst3Beeps());
     }
 
     void PlaySound(AudioClip clip)
@@ -50,7 +50,7 @@ public class StartCount : MonoBehaviour
     /// Shows digits 0, 1 and 2 one second apart, then the last element with the whistle, then hides
     /// itself.
     /// </summary>
-    IEnumerator PlayFirts3Beeps()
+    IEnumerator PlayFirst3Beeps()
     {
         for (int i = 0; i < 3; i++)
         {

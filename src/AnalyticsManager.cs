@@ -32,7 +32,7 @@ public class AnalyticsManager : MonoBehaviour {
 	}
 
 	public void SendEvent(string eventName, int value){
-		GameAnalytics.NewDesignEvent(eventName, (float)value);
+		GameAnalytics.NewDesignEvent(eventName, value);
 	}
 
 	/// <summary>

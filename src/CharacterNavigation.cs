@@ -40,8 +40,7 @@ public class CharacterNavigation : AIPath {
 			anim.SetSpeed(0);
 		}
 		else{
-			float xV = lv.z;
-			anim.SetSpeed(xV);
+			anim.SetSpeed(lv.z);
 		}
 	}
 }

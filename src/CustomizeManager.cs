@@ -142,13 +142,10 @@ public class CustomizeManager : MonoBehaviour
 
     int GetNumFromId(string id)
     {
-        int num = 0;
-        string vr;
         // Takes the last two characters of the id, so "x07" gives 7; ids shorter than two
         // characters throw, and non-digits make ToInt32 throw.
-        vr = id[id.Length - 2] + "" + id[id.Length - 1];
-        num = System.Convert.ToInt32(vr);
-        return num;
+        string digits = id[id.Length - 2] + "" + id[id.Length - 1];
+        return System.Convert.ToInt32(digits);
     }
 
     void BuyAction()

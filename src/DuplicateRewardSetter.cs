@@ -51,11 +51,7 @@ public class DuplicateRewardSetter : MonoBehaviour
         }
         else if (amountOfVideos == 1)
         {
-            int currentBaseAmount = 0;
-
-            currentBaseAmount = baseAmount * 2;
-
-            currentAmount.text = currentBaseAmount.ToString();
+            currentAmount.text = (baseAmount * 2).ToString();
             currentAmount.color = Color.green;
         }
         else if (amountOfVideos >= 2)

@@ -33,12 +33,6 @@ public class InternetRequire : MonoBehaviour
 
     bool CheckInternetConnection()
     {
-        bool isOk = true;
-        if ((Application.internetReachability == NetworkReachability.NotReachable))
-        {
-            isOk = false;
-        }
-
-        return isOk;
+        return Application.internetReachability != NetworkReachability.NotReachable;
     }
 }

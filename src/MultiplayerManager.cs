@@ -87,13 +87,7 @@ public class MultiplayerManager : MonoBehaviour
 
     public bool CheckInternetConnection()
     {
-        bool isOk = true;
-        if (Application.internetReachability == NetworkReachability.NotReachable)
-        {
-            isOk = false;
-        }
-
-        return isOk;
+        return Application.internetReachability != NetworkReachability.NotReachable;
     }
 
     /// <summary>

@@ -19,9 +19,8 @@ public class RandomHair : MonoBehaviour
         // Each enable replaces the hair of the one before.
         if (hair != null)
             Destroy(hair);
-        var g = Instantiate<GameObject>(hairs[i], transform);
-        hair = g;
-        g.transform.localPosition = Vector3.zero;
-        g.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
+        hair = Instantiate(hairs[i], transform);
+        hair.transform.localPosition = Vector3.zero;
+        hair.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
     }
 }

@@ -108,9 +108,9 @@ public class RankManager : MonoBehaviour {
         // Assumes at most 3 points per game. With 10 games the bar spans 30, so 15 points fill
         // half of it and a 6-point mark sits at 0.2.
         var maxPoints = 3 * r.games;
-        bar.fillAmount = (float) currentPoints / (float) maxPoints;
+        bar.fillAmount = (float) currentPoints / maxPoints;
         for (int i = 0; i < marks.Count; i++) {
-            marks[i].value = (float) r.points[i] / (float) maxPoints;
+            marks[i].value = (float) r.points[i] / maxPoints;
         }
     }
 

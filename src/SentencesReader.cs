@@ -59,7 +59,7 @@ public class SentencesReader : MonoBehaviour
 	private void LoadDictionary(){
 		
 		textAsset = Resources.Load("Languages/GameMessages", typeof(TextAsset)) as TextAsset;
-		wordListArray = (textAsset.text.Split(new char[] {'\r', '\n'}, System.StringSplitOptions.RemoveEmptyEntries));
+		wordListArray = textAsset.text.Split(new char[] {'\r', '\n'}, System.StringSplitOptions.RemoveEmptyEntries);
 		wordList = wordListArray.ToList();
 		
 		Debug.Log("File is loaded");

@@ -94,13 +94,10 @@ public class ClockInGame : MonoBehaviour
         }
         else
         {
-            string hoursFinal;
             // Days are folded into the hours so the colon form never wraps past 24 hours.
-            hoursFinal = (remainingTime.Hours + (remainingTime.Days * 24)).ToString().Length < 2 ? "0" + (remainingTime.Hours + (remainingTime.Days * 24)) : (remainingTime.Hours + (remainingTime.Days * 24)).ToString();
-            string minsFinal;
-            minsFinal = remainingTime.Minutes.ToString().Length < 2 ? "0" + remainingTime.Minutes : remainingTime.Minutes.ToString();
-            string secFinal;
-            secFinal = remainingTime.Seconds.ToString().Length < 2 ? "0" + remainingTime.Seconds : remainingTime.Seconds.ToString();
+            string hoursFinal = (remainingTime.Hours + (remainingTime.Days * 24)).ToString().Length < 2 ? "0" + (remainingTime.Hours + (remainingTime.Days * 24)) : (remainingTime.Hours + (remainingTime.Days * 24)).ToString();
+            string minsFinal = remainingTime.Minutes.ToString().Length < 2 ? "0" + remainingTime.Minutes : remainingTime.Minutes.ToString();
+            string secFinal = remainingTime.Seconds.ToString().Length < 2 ? "0" + remainingTime.Seconds : remainingTime.Seconds.ToString();
             // Hours are dropped when zero: 65 seconds gives "01:05".
             current = hoursFinal != "00" ? hoursFinal + ":" + minsFinal + ":" + secFinal : minsFinal + ":" + secFinal;
         }

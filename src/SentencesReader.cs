@@ -97,12 +97,12 @@ public class SentencesReader : MonoBehaviour
 		string oldPhrase;
 		string[] phraseList = new string[0];
 		string newPhrase = string.Empty;
-		int l = 0;
+		int language = 0;
 
 		if(_idLanguage != -1){
-			l = _idLanguage;
+			language = _idLanguage;
 		}else{
-			l = PlayerPrefs.GetInt("LanguageSelected", 1);
+			language = PlayerPrefs.GetInt("LanguageSelected", 1);
 		}
 		
 		// An id past the table leaves phraseList empty, so it reads "Unknown".
@@ -114,10 +114,10 @@ public class SentencesReader : MonoBehaviour
 			phraseList = oldPhrase.Split(new char[] {'|'});
 		}
 		
-		if(l >= phraseList.Length){
+		if(language >= phraseList.Length){
 			newPhrase = "Unknown";
 		}else{
-			newPhrase = phraseList[l];
+			newPhrase = phraseList[language];
 		}
 		
 		return newPhrase;
